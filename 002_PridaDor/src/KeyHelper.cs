@@ -1,0 +1,83 @@
+using System;
+using System.Text;
+using PridaDor.Services.Local;
+
+/// <summary>
+/// Данный класс содержит устаревший механизм кэширования
+/// </summary>
+internal static class KeyHelper
+{
+    #region Private methods
+
+    /// <summary>
+    /// Специальное имя для файла, соответствующего конкретному реестру
+    /// </summary>
+    /// <param name="machineKey">ключ кэширования реестра </param>
+    /// <returns>  специальное имя для файла, соответствующего реестру </returns>
+    private static string GetNameByMachineKey(Guid machineKey)
+    {
+        // The name is the GUID as 32 hex digits without hyphens, then the working-folder hash,
+        // then the GUID again.
+        return string.Format("{0}{1}{0}",
+            machineKey.ToString("N"),
+            FoldersService.GetWorkingFolderHash());
+    }
+
+    /// <summary>
+    /// Зашифрование строки в Base64
+    /// </summary>
+    /// <param name="text"> текст доя зашифрования </param>
+    /// <returns> текст, зашифрованный в Base64 </returns>
+    private static string EncodeTo64(string text)
+    {
+        // Encoding.Default is the system ANSI code page. Text with characters outside it does not
+        // round-trip, and results can differ between machines.
+        byte[] toEncodeAsBytes = Encoding.Default.GetBytes(text);
+        string encodeText = Convert.ToBase64String(toEncodeAsBytes);
+        return encodeText;
+    }
+
+    /// <summary>
+    /// Расшифрование Base64 в строку
+    /// </summary>
+    /// <param name="text"> текст доя Base64 </param>
+    /// <returns> расшифрованный текст </returns>
+    private static string DecodeFrom64(string text)
+    {
+        // Throws FormatException on input that is not Base64.
+        byte[] encodedAsBytes = Convert.FromBase64String(text);
+        string returnValue =  Encoding.Default.GetString(encodedAsBytes);
+        return returnValue;
+    }
+
+    #endregion
+
+    #region Public methods
+
+    /// <summary>
+    /// Проверить кэшированные данные для реестра machineKey
+    /// </summary>
+    /// <param name="machineKey"> ключ кэширования реестра </param>
+    /// <param name="cashedData"> кэшируемые данные </param>
+    /// <returns> Всегда true </returns>
+    public static bool VerifyGuidKey(Guid machineKey, string cashedData)
+    {
+        // Returns true for any key and data. Nothing is checked.
+        return true;
+    }
+
+    /// <summary>
+    /// Загрузить кэшированные данные для реестра machineKey
+    /// </summary>
+    /// <param name="machineKey"> ключ кэширования реестра </param>
+    /// <param name="cachedData"> загруженные данные (всегда пустая строка) </param>
+    /// <returns> Всегда true </returns>
+    public static bool TryGetGuidKey(Guid machineKey, out string cachedData)
+    {
+        // The out value is always empty, and the method reports success.
+        cachedData = string.Empty;
+        return true;
+    }
+
+    #endregion
+}

@@ -1,0 +1,45 @@
+using System.IO;
+using System.Text;
+using System.Xml.Serialization;
+using PridaDor.Bo.Core;
+
+namespace PridaDor.Services
+{
+    public class ProxySettingsService
+    {
+        private static readonly XmlSerializer Serializer = new XmlSerializer(typeof(ProxySettings));
+
+        private readonly SymmetricKey _symmetricKey = new SymmetricKey
+            {
+                Key = Encoding.ASCII.GetBytes("PLACEHOLDER_KEY_24_BYTES"),
+                Vector = Encoding.ASCII.GetBytes("PLACEHOLDER_IV16"),
+            };
+
+        public ProxySettings Load(string filePathName)
+        {
+            if (!File.Exists(filePathName))
+            {
+                return GetDefault();
+            }
+
+            byte[] bytes;
+            if (!CertificateFile.ReadFile(filePathName, out bytes)) return GetDefault();
+
+            object obj;
+            if (!EncryptedXmlSerializer.ReadFromBytes(Serializer, bytes, _symmetricKey, out obj))
+                return GetDefault();
+            return (ProxySettings)obj;
+        }
+
+        public bool Save(string filePathName, ProxySettings proxySettings)
+        {
+            var bytes = EncryptedXmlSerializer.WriteToBytes(Serializer, proxySettings, _symmetricKey);
+            return CertificateFile.WriteFile(filePathName, bytes);
+        }
+
+        private ProxySettings GetDefault()
+        {
+            return new ProxySettings {ProxyType = Constants.ProxyType.NoProxy};
+        }
+    }
+}
