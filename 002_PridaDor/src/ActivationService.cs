@@ -8,6 +8,7 @@ using PridaDor.Bo.PluginsXml;
 using PridaDor.Constants;
 using PridaDor.Exceptions;
 using PridaDor.Services.Encryption;
+using SymmetricKey = PridaDor.Bo.Core.SymmetricKey;
 
 /// <summary>
 /// Данный класс содержит выполняет оффлайн активацию
@@ -61,7 +62,7 @@ internal sealed class ActivationService
         {
             var cachingAssistant = new ActivationStore(_options.PlatformType, _options.Version);
 
-            var aesKey = KeyFactory.CreateAesKeyFromByteArray(_options.AesEncryptionKey);
+            var aesKey = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
             if (!cachingAssistant.SaveActivation(aesKey, activation))
                 return null;
         }
@@ -92,7 +93,7 @@ internal sealed class ActivationService
             PlatformBindings = bindings
         };
 
-        var aesKey = KeyFactory.CreateAesKeyFromByteArray(_options.AesEncryptionKey);
+        var aesKey = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
 
         object responseHandler;
 
@@ -155,7 +156,7 @@ internal sealed class ActivationService
         RsaPublicKey serviceRsaKey;
         RsaService.ImportKey(_options.RsaPublicKeyBlob, out serviceRsaKey);
 
-        var aesKey = KeyFactory.CreateAesKeyFromByteArray(_options.AesEncryptionKey);
+        var aesKey = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
         
         // keep the local key pair to read the response later
         var packAssistant = new RsaKeyStore(_options.PlatformType, _options.Version, FileNames.GetRsaKeyFileName());
@@ -169,7 +170,7 @@ internal sealed class ActivationService
         // so only the service can read the request.
         var symmKey = rijndaelService.Key;
         var body = EncryptedRequestCodec.EncryptRequest(RequestType.Activation, activationRequest, symmKey);
-        var headerExchangeBytes = KeyWrapper.RsaEncryptKeyPackage(symmKey, serviceRsaKey);
+        var headerExchangeBytes = KeyWrapper.WrapKey(symmKey, serviceRsaKey);
 
         // build activation request for external sending
         return MessageEnvelopeCodec.EncodeIdentifiedEnvelope(RequestType.Activation, headerExchangeBytes, body, _options.Version);
@@ -192,7 +193,7 @@ internal sealed class ActivationService
             out headerRespondBytes, out bodyRespondBytes))
             return null;
 
-        var aesKeyDecr = KeyFactory.CreateAesKeyFromByteArray(_options.AesEncryptionKey);
+        var aesKeyDecr = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
 
         // initialize protocol assistant
         var packAssistant = new RsaKeyStore(_options.PlatformType, _options.Version, FileNames.GetRsaKeyFileName());
@@ -211,7 +212,7 @@ internal sealed class ActivationService
         object keyService;
         // The header carries the symmetric key wrapped for the client's public key from the
         // request.
-        if (!KeyWrapper.RsaDecryptKeyPackage(headerRespondBytes, keyClientRsa.RsaKey, out keyService))
+        if (!KeyWrapper.TryUnwrapKey(headerRespondBytes, keyClientRsa.RsaKey, out keyService))
             return null;
         var aesKey = (SymmetricKey)keyService;
 
@@ -248,7 +249,7 @@ internal sealed class ActivationService
         // response other than Ok maps to an already ended period.
         var startDate = DateTime.UtcNow.Date;
         var endDate = DateTime.UtcNow.AddDays(-1);
-        if (response.ResponseCode == ClientActivationResponseCode.Ok)
+        if (response.ResponseCode == ActivationResponseCode.Ok)
         {
             //not in UTC, so convert to UTC and again to Local
             endDate =

@@ -47,7 +47,7 @@ internal class EncryptedFileStore
     /// </summary>
     protected bool WriteEncrypted(XmlSerializer serializer, SymmetricKey key, object value)
     {
-        var bytes = EncryptedXmlSerializer.Serialize(serializer, value, key);
+        var bytes = EncryptedRequestCodec.CreateRequestMessage(serializer, value, key);
         // A write failure is reported as false instead of throwing.
         if (!CertificateFile.TryWriteAllBytes(GetFilePath(), bytes))
             return false;
@@ -72,7 +72,7 @@ internal class EncryptedFileStore
 
         // Any failure to decrypt or deserialize deletes the file, including one made with a
         // different key.
-        if (!EncryptedXmlSerializer.TryDeserialize(serializer, bytes, key, out value))
+        if (!EncryptedRequestCodec.TryParseRequestMessage(serializer, bytes, key, out value))
         {
             DeleteFile();
             return false;

@@ -19,7 +19,7 @@ internal sealed class EncryptedRequestCodec
 		return TryParseRequestMessage(GetSerializerResponse(type), bytes, key, out obj);
 	}
 
-	private static Boolean TryParseRequestMessage(XmlSerializer serializer, Byte[] bytes, SymmetricKey key, out Object obj)
+	internal static Boolean TryParseRequestMessage(XmlSerializer serializer, Byte[] bytes, SymmetricKey key, out Object obj)
 	{
 		obj = null;
 
@@ -54,7 +54,7 @@ internal sealed class EncryptedRequestCodec
 		return CreateRequestMessage(GetSerializerResponse(type), response, key);
 	}
 
-	private static Byte[] CreateRequestMessage(XmlSerializer serializer, Object request, SymmetricKey key)
+	internal static Byte[] CreateRequestMessage(XmlSerializer serializer, Object request, SymmetricKey key)
 	{
 		if (request == null)
 			return null;

@@ -30,7 +30,7 @@ internal sealed class HardwareUnbinder
 
 		// Guards against direct calls from schemes other than the two online ones, which
 		// UnbindMany already routes here.
-		if (_options.ProtectionScheme != ProtectionScheme.FullPacked
+		if (_options.ProtectionScheme != ProtectionScheme.Online
 			&& _options.ProtectionScheme != ProtectionScheme.SemiOnline)
 		{
 			throw new MelreRixException(ResourceCache.GetString(656750826));
@@ -48,7 +48,7 @@ internal sealed class HardwareUnbinder
 		// encrypt the request.
 		RsaService.ImportKey(_options.RsaPublicKeyBlob, out clGenPubKey);
 
-		var aesKey = KeyFactory.CreateSymmetricKey(_options.AesEncryptionKey);
+		var aesKey = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
 
 		var serviceClient = new RequestClient(_options.PlatformType, _proxySettings);
 		object result;
@@ -87,12 +87,12 @@ internal sealed class HardwareUnbinder
 
 	public LocalUnbindManyHardware UnbindMany(string licenseKey, PlatformBindings[] platformBindings)
 	{
-		// Every scheme other than SemiOnline and FullPacked goes offline, where only Offline is
+		// Every scheme other than SemiOnline and Online goes offline, where only Offline is
 		// accepted and others throw.
 		switch (_options.ProtectionScheme)
 		{
 			case ProtectionScheme.SemiOnline:
-			case ProtectionScheme.FullPacked:
+			case ProtectionScheme.Online:
 			{
 				return UnbindOnline(licenseKey, platformBindings);
 			}

@@ -29,7 +29,7 @@ internal sealed class LicenseStateManager
 	public void Initialize()
 	{
 		var lico = new InPlaceCodesStore(_options.PlatformType, _options.Version);
-		var aesKey = KeyFactory.CreateSymmetricKey(_options.AesEncryptionKey);
+		var aesKey = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
 
 		// A store that cannot be loaded starts from empty codes, so the next run treats every file
 		// as new.
@@ -52,7 +52,7 @@ internal sealed class LicenseStateManager
 	private void SaveCodes()
 	{
 		var lico = new InPlaceCodesStore(_options.PlatformType, _options.Version);
-		var aesKey = KeyFactory.CreateSymmetricKey(_options.AesEncryptionKey);
+		var aesKey = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
 		lico.SaveInPlaceCodes(aesKey, _inPlaceCodes);
 	}
 
@@ -75,7 +75,7 @@ internal sealed class LicenseStateManager
 		}
 
 		byte[] data;
-		CertificateFile.ReadAllBytes(file, out data);
+		CertificateFile.TryReadAllBytes(file, out data);
 
 		var newHash = Md5Service.GetHash(data);
 		// An equal hash means this exact file was already sent; registering it again is skipped.
@@ -138,7 +138,7 @@ internal sealed class LicenseStateManager
 		}
 
 		byte[] data;
-		CertificateFile.ReadAllBytes(file, out data);
+		CertificateFile.TryReadAllBytes(file, out data);
 		var newHash = Md5Service.GetHash(data);
 		// Only saved together with the renewal hashes, and only when registration returned a
 		// record.
@@ -169,7 +169,7 @@ internal sealed class LicenseStateManager
 		foreach (var file2 in files)
 		{
 			byte[] data2;
-			CertificateFile.ReadAllBytes(file2, out data2);
+			CertificateFile.TryReadAllBytes(file2, out data2);
 			var newHash2 = Md5Service.GetHash(data2);
 			hashRenewals.Add(newHash2);
 
@@ -221,7 +221,7 @@ internal sealed class LicenseStateManager
 		foreach (var file2 in files)
 		{
 			byte[] data2;
-			CertificateFile.ReadAllBytes(file2, out data2);
+			CertificateFile.TryReadAllBytes(file2, out data2);
 			var newHash2 = Md5Service.GetHash(data2);
 
 			if (!Contains(_inPlaceCodes.HashRenewals, newHash2))

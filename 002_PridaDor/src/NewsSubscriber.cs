@@ -34,7 +34,7 @@ internal sealed class NewsSubscriber
 		RsaPublicKey clGenPubKey;
 		RsaService.ImportKey(_options.RsaPublicKeyBlob, out clGenPubKey);
 
-		var aesKey = KeyFactory.CreateSymmetricKey(_options.AesEncryptionKey);
+		var aesKey = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
 
 		var serviceClient = new RequestClient(_options.PlatformType, _proxySettings);
 		object result;

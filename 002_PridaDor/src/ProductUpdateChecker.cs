@@ -8,6 +8,7 @@ using PridaDor.Bo.Core.Response;
 using PridaDor.Bo.PluginsXml;
 using PridaDor.Constants;
 using PridaDor.Services.Encryption;
+using SymmetricKey = PridaDor.Bo.Core.SymmetricKey;
 
 internal sealed class ProductUpdateChecker
 {
@@ -31,7 +32,7 @@ internal sealed class ProductUpdateChecker
         LocalProductUpdates storedUpdates;
         SymmetricKey key;
         UpdateCheckStore updateStore = new UpdateCheckStore(options.PlatformType, options.Version);
-        key = KeyFactory.ConvertStringToSymmetricKey(options.AesEncryptionKey);
+        key = KeyFactory.ReadSymmetricKey(options.AesEncryptionKey);
         // A cache that fails to decrypt is treated as absent, and the server is asked.
         if (updateStore.TryDecryptLocalUpdates(key, out storedUpdates))
         {
@@ -67,7 +68,7 @@ internal sealed class ProductUpdateChecker
 
         CheckUpdatesResponse response = (CheckUpdatesResponse) result;
         storedUpdates = MapResponse(response);
-        if (response.ResponseCode == CheckUpdatesResponseCode.Update ||
+        if (response.ResponseCode == CheckUpdatesResponseCode.Ok ||
             response.ResponseCode ==
             CheckUpdatesResponseCode.NotAvailableInSubscription)
         {

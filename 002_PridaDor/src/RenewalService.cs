@@ -8,6 +8,7 @@ using PridaDor.Bo.PluginsXml;
 using PridaDor.Constants;
 using PridaDor.Exceptions;
 using PridaDor.Services.Encryption;
+using SymmetricKey = PridaDor.Bo.Core.SymmetricKey;
 
 internal sealed class RenewalService
 {
@@ -55,7 +56,7 @@ internal sealed class RenewalService
 
 		RsaPublicKey serverRsa;
 		RsaService.ImportKey(_projectData.RsaPublicKeyBlob, out serverRsa);
-		SymmetricKey key = KeyFactory.RestoreKeyFromBase64(_projectData.AesEncryptionKey);
+		SymmetricKey key = KeyFactory.ReadSymmetricKey(_projectData.AesEncryptionKey);
 		RequestClient processor = new RequestClient(_projectData.PlatformType, _proxyData);
 		Object getResponse;
 		if (!processor.TryExecuteRequest(RequestType.Renewal, request, key, serverRsa, _projectData.Version, out getResponse))
@@ -89,7 +90,7 @@ internal sealed class RenewalService
 		RenewalData check;
 
 		// Renewal code
-		if (!RenewalCodeReader.TryParse(renewalCode, KeyFactory.RestoreKeyFromBase64(_projectData.OfflineEncryptionKey), out check))
+		if (!RenewalCodeReader.TryParse(renewalCode, KeyFactory.ReadSymmetricKey(_projectData.OfflineEncryptionKey), out check))
 		{
 			fail.ClientResponseCode = ClientRenewalResponseCode.WrongRenewalCode;
 			return fail;
@@ -103,7 +104,7 @@ internal sealed class RenewalService
 
 		// License code
 		LicenseRecord license;
-		if (!OfflineLicenseCodeGenerator.TryParseOfflineCode(licenseCode, KeyFactory.RestoreKeyFromBase64(_projectData.OfflineEncryptionKey), out license))
+		if (!OfflineLicenseCodeGenerator.TryParseOfflineCode(licenseCode, KeyFactory.ReadSymmetricKey(_projectData.OfflineEncryptionKey), out license))
 		{
 			fail.ClientResponseCode = ClientRenewalResponseCode.WrongLicenseCode;
 			return fail;
@@ -124,8 +125,8 @@ internal sealed class RenewalService
 		LicenseChecker processor = new LicenseChecker(_projectData.PlatformType, _projectData.Version);
 		LocalRegistration localRegistration;
 		LicenseInfo licenseInfo = GetLicenseInfo(license);
-		SymmetricKey key = KeyFactory.RestoreKeyFromBase64(_projectData.AesEncryptionKey);
-		if (processor.TryLoadLocalRegistration(key, platformBindings, out localRegistration))
+		SymmetricKey key = KeyFactory.ReadSymmetricKey(_projectData.AesEncryptionKey);
+		if (processor.LoadRegistration(key, platformBindings, out localRegistration))
 		{
 			if (license.GetPublicId().Equals(localRegistration.LicenseInfo.PublicId))
 				licenseInfo = localRegistration.LicenseInfo;
@@ -156,7 +157,7 @@ internal sealed class RenewalService
 		return false;
 	}
 
-	private static LicenseInfo GetLicenseInfo(LicenseRecord container)
+	internal static LicenseInfo GetLicenseInfo(LicenseRecord container)
 	{
 		return new LicenseInfo
 		{
@@ -251,7 +252,7 @@ internal sealed class RenewalService
 		RsaPublicKey serverPublicRsaKey;
 		RsaService.ImportKey(_projectData.RsaPublicKeyBlob, out serverPublicRsaKey);
 
-		SymmetricKey key = KeyFactory.RestoreKeyFromBase64(_projectData.AesEncryptionKey);
+		SymmetricKey key = KeyFactory.ReadSymmetricKey(_projectData.AesEncryptionKey);
 
 		RsaKeyStore store = new RsaKeyStore(_projectData.PlatformType, _projectData.Version, FileNames.GetClientKeysFileName());
 		store.SaveRsaKey(key, new LocalRsaKey(rsaKey, platformBindings));
@@ -260,7 +261,7 @@ internal sealed class RenewalService
 
 		SymmetricKey clientKey = encryptor.Key;
 		Byte[] requestEncrypted = EncryptedRequestCodec.EncryptRequest(RequestType.Renewal, request, clientKey);
-		Byte[] keyEncrypted = KeyWrapper.EncryptKey(clientKey, serverPublicRsaKey);
+		Byte[] keyEncrypted = KeyWrapper.WrapKey(clientKey, serverPublicRsaKey);
 		return MessageEnvelopeCodec.EncodeIdentifiedEnvelope(RequestType.Renewal, keyEncrypted, requestEncrypted, _projectData.Version);
 	}
 	#endregion
@@ -277,7 +278,7 @@ internal sealed class RenewalService
 		Byte[] encryptedParsed;
 		if (!MessageEnvelopeCodec.TryDecodeEnvelope(RequestType.Renewal, bytes, out key, out encryptedParsed))
 			return null;
-		SymmetricKey medium = KeyFactory.RestoreKeyFromBase64(_projectData.AesEncryptionKey);
+		SymmetricKey medium = KeyFactory.ReadSymmetricKey(_projectData.AesEncryptionKey);
 
 		RsaKeyStore storage = new RsaKeyStore(_projectData.PlatformType, _projectData.Version, FileNames.GetClientKeysFileName());
 		if (!storage.FileExists())
@@ -288,7 +289,7 @@ internal sealed class RenewalService
 			return null;
 
 		Object messageKey;
-		if (!KeyWrapper.TryDecryptKey(key, localRsaKey.RsaKey, out messageKey))
+		if (!KeyWrapper.TryUnwrapKey(key, localRsaKey.RsaKey, out messageKey))
 			return null;
 		SymmetricKey local = (SymmetricKey)messageKey;
 

@@ -1572,7 +1572,7 @@ namespace PridaDor
             // The request is built locally from this machine's bindings and written to a file for
             // offline activation. _activation is not changed until a response certificate is used.
             var request = activationService.CreateActivationRequest(projectBindings);
-            if (CertificateFile.SaveCertificate(filePathName, request) == false)
+            if (CertificateFile.TryWriteAllBytes(filePathName, request) == false)
             {
                 return new ActivationResponse(ClientActivationResponseCode.CannotCreateCertificate);
             }
@@ -1599,7 +1599,7 @@ namespace PridaDor
                 return new ActivationResponse(ClientActivationResponseCode.WrongRequest);
             }
             byte[] responseBytes;
-            if (CertificateFile.LoadCertificate(filePathName, out responseBytes) == false)
+            if (CertificateFile.TryReadAllBytes(filePathName, out responseBytes) == false)
             {
                 return new ActivationResponse(ClientActivationResponseCode.WrongRequest);
             }
@@ -1635,7 +1635,7 @@ namespace PridaDor
             var registrationCertificateService = new RegistrationCertificateService(_projectOptions, GetProxySettings());
             var platformBindings = CreatePlatformBindings(_projectOptions.PlatformType);
             var request = registrationCertificateService.CreateRequest(licenseCode, platformBindings);
-            if (CertificateFile.SaveCertificate(filePathName, request) == false)
+            if (CertificateFile.TryWriteAllBytes(filePathName, request) == false)
             {
                 return new RegistrationResponse(ClientRegistrationResponseCode.CannotCreateCertificate);
             }
@@ -1656,7 +1656,7 @@ namespace PridaDor
                 return new RegistrationResponse(ClientRegistrationResponseCode.WrongRequest);
             }
             byte[] responseBytes;
-            if (CertificateFile.LoadCertificate(filePathName, out responseBytes) == false)
+            if (CertificateFile.TryReadAllBytes(filePathName, out responseBytes) == false)
             {
                 return new RegistrationResponse(ClientRegistrationResponseCode.WrongRequest);
             }
@@ -1695,7 +1695,7 @@ namespace PridaDor
             var renewalService = new RenewalService(_projectOptions, GetProxySettings());
             var projectBindings = CreatePlatformBindings(_projectOptions.PlatformType);
             var request = renewalService.CreateRenewalRequest(licenseCode, renewalCode, projectBindings);
-            if (CertificateFile.SaveCertificate(filePathName, request) == false)
+            if (CertificateFile.TryWriteAllBytes(filePathName, request) == false)
             {
                 return new RenewLicenseResponse(ClientRenewalResponseCode.CannotCreateCertificate);
             }
@@ -1713,7 +1713,7 @@ namespace PridaDor
                 return new RenewLicenseResponse(ClientRenewalResponseCode.WrongRequest);
             }
             byte[] responseBytes;
-            if (CertificateFile.LoadCertificate(filePathName, out responseBytes) == false)
+            if (CertificateFile.TryReadAllBytes(filePathName, out responseBytes) == false)
             {
                 return new RenewLicenseResponse(ClientRenewalResponseCode.WrongRequest);
             }
@@ -1858,7 +1858,7 @@ namespace PridaDor
 
             // With a trial enabled, the trial registration popup is shown. Otherwise the licence
             // activation popup is shown.
-            ShowPopup(IsTrialEnabled() ? PopupType.TrialRegistrationDirectly : PopupType.LicenseActivationDirectly);
+            ShowPopup(IsTrialEnabled() ? PopupType.TrialRegistrationDirectly : PopupType.RetailRegistrationDirectly);
         }
 
         /// <inheritdoc/>

@@ -703,43 +703,44 @@ internal interface IValueEnumeratorBase {
 [StructLayout (LayoutKind.Sequential, Pack=1)]
 internal struct Envelope {
 	[MarshalAs(UnmanagedType.U4)]
-	public int Code;
+	public int SystemMessageType;
 	[MarshalAs(UnmanagedType.U4)]
-	public int Flags;
+	public int Version;
 	/// <summary>
 	/// ByValTStr sizes count characters including the terminator, so at most 519 characters fit
 	/// here and longer text is cut short.
 	/// </summary>
 	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 520)]
-	public string FileName;
+	public string EncryptedMessage;
 	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2048)]
 	public string Title;
 	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8192)]
-	public string Content;
+	public string MD5Key;
 	/// <summary>
 	/// 35 characters including the terminator leave room for 34 characters of checksum text.
 	/// </summary>
 	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 35)]
-	public string Checksum;
+	public string HashMD5MessageKey;
 }
 [StructLayout (LayoutKind.Sequential, Pack=1)]
 internal struct IdentifiedEnvelope {
 	[MarshalAs(UnmanagedType.U4)]
-	public int Code;
+	public int SystemMessageType;
 	[MarshalAs(UnmanagedType.U4)]
-	public int Flags;
+	public int Version;
 	/// <summary>
-	/// Identifier sits between Flags and FileName, so every later field is at a different offset
-	/// than in Envelope; the two layouts cannot be used for each other.
+	/// ProjectId sits between Version and EncryptedMessage, so every later field is at a different offset
+	/// than in Envelope; the two layouts cannot be used for each other. 37 characters hold the
+	/// 36-character GUID text and its terminator.
 	/// </summary>
-	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 35)]
-	public string Identifier;
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 37)]
+	public string ProjectId;
 	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 520)]
-	public string FileName;
+	public string EncryptedMessage;
 	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2048)]
 	public string Title;
 	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8192)]
-	public string Content;
+	public string MD5Key;
 	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 35)]
-	public string Checksum;
+	public string HashMD5MessageKey;
 }

@@ -158,7 +158,7 @@ namespace PridaDor.Services
             if (string.IsNullOrEmpty(data))
                 return false;
             string shaData = OrderCodeNormalizer.DenormalizeString(data);
-            int ndx = shaData.LastIndexOf(Constants.ShaSeparator, StringComparison.Ordinal);
+            int ndx = shaData.LastIndexOf("-", StringComparison.Ordinal);
             if (ndx < 0) return false;
             string order = shaData.Substring(0, ndx);
             string sha = shaData.Substring(ndx + 1, shaData.Length - (ndx + 1));

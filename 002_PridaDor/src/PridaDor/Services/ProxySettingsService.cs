@@ -23,18 +23,18 @@ namespace PridaDor.Services
             }
 
             byte[] bytes;
-            if (!CertificateFile.ReadFile(filePathName, out bytes)) return GetDefault();
+            if (!CertificateFile.TryReadAllBytes(filePathName, out bytes)) return GetDefault();
 
             object obj;
-            if (!EncryptedXmlSerializer.ReadFromBytes(Serializer, bytes, _symmetricKey, out obj))
+            if (!EncryptedRequestCodec.TryParseRequestMessage(Serializer, bytes, _symmetricKey, out obj))
                 return GetDefault();
             return (ProxySettings)obj;
         }
 
         public bool Save(string filePathName, ProxySettings proxySettings)
         {
-            var bytes = EncryptedXmlSerializer.WriteToBytes(Serializer, proxySettings, _symmetricKey);
-            return CertificateFile.WriteFile(filePathName, bytes);
+            var bytes = EncryptedRequestCodec.CreateRequestMessage(Serializer, proxySettings, _symmetricKey);
+            return CertificateFile.TryWriteAllBytes(filePathName, bytes);
         }
 
         private ProxySettings GetDefault()

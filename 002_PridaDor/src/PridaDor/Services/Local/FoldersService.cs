@@ -104,7 +104,7 @@ namespace PridaDor.Services.Local
                 {
                     dir = AppDomain.CurrentDomain.BaseDirectory;
                 }
-                _workingFolder = dir.Trim().ToLower();
+                _workingFolder = dir.Trim();
                 return _workingFolder;
             }
 

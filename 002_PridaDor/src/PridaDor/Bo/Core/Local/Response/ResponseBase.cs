@@ -27,6 +27,14 @@ namespace PridaDor.Bo.Core.Local.Response
             Message = message;
         }
 
+        /// <summary>
+        /// The message is what callers show to the user.
+        /// </summary>
+        public override string ToString()
+        {
+            return Message;
+        }
+
         #endregion
     }
 }
