@@ -70,6 +70,7 @@ internal sealed class HttpPostClient
 			return false;
 		try
 		{
+			encoding = string.IsNullOrEmpty(_response.CharacterSet) ? Encoding.Default : Encoding.GetEncoding(_response.CharacterSet);
 			using (_response)
 			using (var stream = _response.GetResponseStream())
 			using (var memory = new MemoryStream())
@@ -82,7 +83,6 @@ internal sealed class HttpPostClient
 				}
 				body = memory.ToArray();
 			}
-			encoding = string.IsNullOrEmpty(_response.CharacterSet) ? Encoding.Default : Encoding.GetEncoding(_response.CharacterSet);
 			return true;
 		}
 		catch (Exception)
