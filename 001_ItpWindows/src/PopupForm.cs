@@ -184,7 +184,7 @@ internal sealed partial class PopupForm : Form
 		try
 		{
 			ActivationResponse activationResponse = itpClient.CreateActivationRequestCertificate(outputCerificatePath);
-			if (activationResponse.ResponseCode != ClientActivationResponseCode.Success)
+			if (activationResponse.ResponseCode != ClientActivationResponseCode.Ok)
 			{
 				formsHelper.ShowPopupWithoutClose(activationResponse.ToString());
 				return true;
@@ -211,7 +211,7 @@ internal sealed partial class PopupForm : Form
 		try
 		{
 			RegistrationResponse registrationResponse = itpClient.CreateRegistrationRequestCertificate(outputCerificatePath, licenseCode);
-			if (registrationResponse.ResponseCode != ClientRegistrationResponseCode.Success)
+			if (registrationResponse.ResponseCode != ClientRegistrationResponseCode.Ok)
 			{
 				formsHelper.ShowPopupWithoutClose(registrationResponse.Message);
 				return true;
@@ -242,7 +242,7 @@ internal sealed partial class PopupForm : Form
 		try
 		{
 			RenewLicenseResponse renewLicenseResponse = itpClient.CreateRenewalRequestCertificate(outputCerificatePath, renewalCode, licenseCode);
-			if (renewLicenseResponse.ResponseCode != ClientRenewalResponseCode.Success)
+			if (renewLicenseResponse.ResponseCode != ClientRenewalResponseCode.Ok)
 			{
 				formsHelper.ShowPopupWithoutClose(renewLicenseResponse.Message);
 				return true;
@@ -285,17 +285,17 @@ internal sealed partial class PopupForm : Form
 			return true;
 		}
 
-		if (activationResponse.ResponseCode == ClientActivationResponseCode.Success)
+		if (activationResponse.ResponseCode == ClientActivationResponseCode.Ok)
 		{
 			Close();
 			return true;
 		}
 
-		if (activationResponse.ResponseCode == ClientActivationResponseCode.ActivationLimit)
+		if (activationResponse.ResponseCode == ClientActivationResponseCode.CannotActivate)
 		{
 			// On the activation limit, the form switches to an email page only if that page's file
 			// exists. Otherwise it stays on the current page without any message.
-			PopupType popupTypeToShow = (itpClient.IsTrialEnabled() ? PopupType.ActivateByEmail : PopupType.EmailRequest);
+			PopupType popupTypeToShow = (itpClient.IsTrialEnabled() ? PopupType.TrialActivationByEmail : PopupType.RetailRegistrationByEmail);
 			if (desktop.PopupFileExists(popupTypeToShow))
 			{
 				BrowseToPage(popupTypeToShow);
@@ -304,17 +304,17 @@ internal sealed partial class PopupForm : Form
 			return true;
 		}
 
-		if (activationResponse.ResponseCode == ClientActivationResponseCode.ExpiredOrNotValid)
+		if (activationResponse.ResponseCode == ClientActivationResponseCode.TrialIsExpired)
 		{
 			// With the Ignore close behaviour, an expired or invalid licence simply closes the
 			// popup instead of offering registration.
-			if (itpClient.PopupsSettings.HowToClose == PopupCloseBehavior.Ignore)
+			if (itpClient.PopupsSettings.HowToClose == PopupCloseBehavior.CloseWindow)
 			{
 				Close();
 				return true;
 			}
 
-			BrowseToPage(itpClient.IsTrialEnabled() ? PopupType.RegisterDirectly : PopupType.RegisterWithoutTrial);
+			BrowseToPage(itpClient.IsTrialEnabled() ? PopupType.TrialRegistrationDirectly : PopupType.RetailRegistrationDirectly);
 			return true;
 		}
 
@@ -341,7 +341,7 @@ internal sealed partial class PopupForm : Form
 			return true;
 		}
 
-		if (activationResponse.ResponseCode == ClientActivationResponseCode.Success)
+		if (activationResponse.ResponseCode == ClientActivationResponseCode.Ok)
 		{
 			Close();
 			return true;
@@ -369,14 +369,14 @@ internal sealed partial class PopupForm : Form
 			return true;
 		}
 
-		if (registrationResponse.ResponseCode == ClientRegistrationResponseCode.Success)
+		if (registrationResponse.ResponseCode == ClientRegistrationResponseCode.Ok)
 		{
 			Close();
 			return true;
 		}
 
 		// When the data already exists, the form stays open and shows no message.
-		if (registrationResponse.ResponseCode == ClientRegistrationResponseCode.DataAlreadyExists)
+		if (registrationResponse.ResponseCode == ClientRegistrationResponseCode.ComputersLimitUnbindAllowed)
 		{
 			return true;
 		}
@@ -385,7 +385,7 @@ internal sealed partial class PopupForm : Form
 		// the trial setting, if that page exists.
 		if (registrationResponse.ResponseCode == ClientRegistrationResponseCode.ActivationNotFound)
 		{
-			PopupType popupTypeToShow = (itpClient.IsTrialEnabled() ? PopupType.RegisterDirectly : PopupType.RegisterWithoutTrial);
+			PopupType popupTypeToShow = (itpClient.IsTrialEnabled() ? PopupType.TrialRegistrationDirectly : PopupType.RetailRegistrationDirectly);
 			if (desktop.PopupFileExists(popupTypeToShow))
 			{
 				BrowseToPage(popupTypeToShow);
@@ -419,13 +419,13 @@ internal sealed partial class PopupForm : Form
 			return true;
 		}
 
-		if (registrationResponse.ResponseCode == ClientRegistrationResponseCode.Success)
+		if (registrationResponse.ResponseCode == ClientRegistrationResponseCode.Ok)
 		{
 			Close();
 			return true;
 		}
 
-		if (registrationResponse.ResponseCode == ClientRegistrationResponseCode.DataAlreadyExists)
+		if (registrationResponse.ResponseCode == ClientRegistrationResponseCode.ComputersLimitUnbindAllowed)
 		{
 			return true;
 		}
@@ -456,7 +456,7 @@ internal sealed partial class PopupForm : Form
 			return true;
 		}
 
-		if (renewLicenseResponse.ResponseCode == ClientRenewalResponseCode.Success)
+		if (renewLicenseResponse.ResponseCode == ClientRenewalResponseCode.Ok)
 		{
 			Close();
 			return true;
@@ -464,11 +464,11 @@ internal sealed partial class PopupForm : Form
 
 		// When the renewal is not found, the form falls back to the renew-by-email page, if that
 		// page exists.
-		if (renewLicenseResponse.ResponseCode == ClientRenewalResponseCode.RenewalNotFound)
+		if (renewLicenseResponse.ResponseCode == ClientRenewalResponseCode.CannotRenew)
 		{
-			if (desktop.PopupFileExists(PopupType.RenewByEmail))
+			if (desktop.PopupFileExists(PopupType.LicenseRenewalByEmail))
 			{
-				BrowseToPage(PopupType.RenewByEmail);
+				BrowseToPage(PopupType.LicenseRenewalByEmail);
 			}
 			return true;
 		}
@@ -498,7 +498,7 @@ internal sealed partial class PopupForm : Form
 			return true;
 		}
 
-		if (renewLicenseResponse.ResponseCode == ClientRenewalResponseCode.Success)
+		if (renewLicenseResponse.ResponseCode == ClientRenewalResponseCode.Ok)
 		{
 			// The success message is shown before the form closes.
 			formsHelper.ShowPopupWithoutClose("Modification ID is updated in the license activation key. -or- New updated license activation key is downloaded.");
@@ -538,7 +538,7 @@ internal sealed partial class PopupForm : Form
 			return true;
 		}
 
-		if (subscribeForNewsResponse.ResponseCode == ClientSubscribeForNewsResponseCode.Success)
+		if (subscribeForNewsResponse.ResponseCode == ClientSubscribeForNewsResponseCode.Ok)
 		{
 			formsHelper.ShowPopupWithoutClose("Спасибо! Подписка выполнена.");
 			return true;
@@ -570,26 +570,26 @@ internal sealed partial class PopupForm : Form
 		switch (id)
 		{
 			case EventId.ID_OPEN_MELRERIX_SITE:
-				ProcessLauncher.LauncherSettings.OpenUrl(Strings.Decode(-1776056681));
+				TelvoRix.LocalSystem.DefaultBrowser.OpenUrl(Strings.Decode(-1776056681));
 				return true;
 
 			case EventId.ID_OPEN_SUPPORT:
-				if (itpClient.PopupsSettings.Support.SupportType == PopupSupportType.Url)
+				if (itpClient.PopupsSettings.Support.SupportType == PopupSupportType.WebPage)
 				{
-					ProcessLauncher.LauncherSettings.OpenUrl(itpClient.PopupsSettings.Support.SupportSource);
+					TelvoRix.LocalSystem.DefaultBrowser.OpenUrl(itpClient.PopupsSettings.Support.SupportSource);
 				}
 				else
 				{
-					ProcessLauncher.OpenFile(Strings.Decode(-1776056655) + itpClient.PopupsSettings.Support.SupportSource);
+					TelvoRix.LocalSystem.ProcessStart(Strings.Decode(-1776056655) + itpClient.PopupsSettings.Support.SupportSource);
 				}
 				return true;
 
 			case EventId.ID_OPEN_PRIVACY_POLICY:
-				ProcessLauncher.LauncherSettings.OpenUrl(Strings.Decode(-1776056813));
+				TelvoRix.LocalSystem.DefaultBrowser.OpenUrl(Strings.Decode(-1776056813));
 				return true;
 
 			case EventId.ID_OPEN_RESTORE_LICENSE:
-				ProcessLauncher.LauncherSettings.OpenUrl(Strings.Decode(-1776056763));
+				TelvoRix.LocalSystem.DefaultBrowser.OpenUrl(Strings.Decode(-1776056763));
 				return true;
 
 			case EventId.ID_PASTE_LICENSE_CODE:
@@ -615,7 +615,7 @@ internal sealed partial class PopupForm : Form
 						return true;
 					}
 
-					ProcessLauncher.LauncherSettings.OpenUrl(renewalPurchaseLink);
+					TelvoRix.LocalSystem.DefaultBrowser.OpenUrl(renewalPurchaseLink);
 					return true;
 				}
 
@@ -628,7 +628,7 @@ internal sealed partial class PopupForm : Form
 						return true;
 					}
 
-					ProcessLauncher.LauncherSettings.OpenUrl(buyNowLink);
+					TelvoRix.LocalSystem.DefaultBrowser.OpenUrl(buyNowLink);
 					return true;
 				}
 
@@ -690,27 +690,27 @@ internal sealed partial class PopupForm : Form
 				return ConfirmPrivacy(webbrowser);
 
 			case EventId.ID_GOTO_ACTIVATE_BY_EMAIL:
-				BrowseToPage(PopupType.ActivateByEmail);
+				BrowseToPage(PopupType.TrialActivationByEmail);
 				return true;
 
 			case EventId.ID_GOTO_ACTIVATE_DIRECTLY:
-                BrowseToPage(PopupType.ActivateDirectly);
+                BrowseToPage(PopupType.TrialActivationDirectly);
 				return true;
 
 			case EventId.ID_GOTO_REGISTER_BY_EMAIL:
-                BrowseToPage(itpClient.IsTrialEnabled() ? PopupType.RegisterByEmail : PopupType.EmailRequest);
+                BrowseToPage(itpClient.IsTrialEnabled() ? PopupType.TrialRegistrationByEmail : PopupType.RetailRegistrationByEmail);
 				return true;
 
 			case EventId.ID_GOTO_REGISTER_DIRECTLY:
-                BrowseToPage(itpClient.IsTrialEnabled() ? PopupType.RegisterDirectly : PopupType.RegisterWithoutTrial);
+                BrowseToPage(itpClient.IsTrialEnabled() ? PopupType.TrialRegistrationDirectly : PopupType.RetailRegistrationDirectly);
 				return true;
 
 			case EventId.ID_GOTO_RENEW_DIRECTLY:
-                BrowseToPage(PopupType.RenewDirectly);
+                BrowseToPage(PopupType.LicenseRenewalDirectly);
 				return true;
 
 			case EventId.ID_GOTO_RENEW_BY_EMAIL:
-                BrowseToPage(PopupType.RenewByEmail);
+                BrowseToPage(PopupType.LicenseRenewalByEmail);
 				return true;
 
 			case EventId.ID_CHANGE_LANGUAGE:
@@ -780,7 +780,7 @@ internal sealed partial class PopupForm : Form
 		Match match = Patterns.EventUrlPattern.Match(url);
 		if (!match.Success) { return EventId.None; }
 
-		if (match.Groups.Count != 2) { return EventId.None; }
+		if (match.Groups.Count != 3) { return EventId.None; }
 
 		string eventName = match.Groups[1].Value;
 		// Enum.Parse is case-sensitive here and throws for a name that is not an EventId member.
@@ -956,10 +956,10 @@ internal sealed partial class PopupForm : Form
 
 		switch (popupType)
 		{
-			case PopupType.RegisterByEmail:
-			case PopupType.RegisterDirectly:
-			case PopupType.RegisterWithoutTrial:
-			case PopupType.EmailRequest:
+			case PopupType.TrialRegistrationByEmail:
+			case PopupType.TrialRegistrationDirectly:
+			case PopupType.RetailRegistrationDirectly:
+			case PopupType.RetailRegistrationByEmail:
 				{
 					// Registration and renewal pages are prefilled with the last license code
 					// used. An empty or null code leaves the field as it is.
@@ -969,8 +969,8 @@ internal sealed partial class PopupForm : Form
 					break;
 				}
 
-			case PopupType.RenewByEmail:
-			case PopupType.RenewDirectly:
+			case PopupType.LicenseRenewalByEmail:
+			case PopupType.LicenseRenewalDirectly:
 				{
 					string licenseCode = itpClient.GetLastUsedLicenseCode();
 					if (string.IsNullOrEmpty(licenseCode)) { break; }
@@ -986,8 +986,8 @@ internal sealed partial class PopupForm : Form
 
 		switch (popupType)
 		{
-			case PopupType.RegisterDirectly:
-			case PopupType.RegisterByEmail:
+			case PopupType.TrialRegistrationDirectly:
+			case PopupType.TrialRegistrationByEmail:
 			{
 				bool isActivated = itpClient.IsSoftwareActivated();
 				bool isRegistered = itpClient.IsSoftwareRegistered();
@@ -1009,8 +1009,8 @@ internal sealed partial class PopupForm : Form
 				break;
 			}
 
-			case PopupType.RegisterWithoutTrial:
-			case PopupType.EmailRequest:
+			case PopupType.RetailRegistrationDirectly:
+			case PopupType.RetailRegistrationByEmail:
             {
 				bool isBlocked = itpClient.IsLicenseBlocked();
 				bool isExpired = itpClient.IsLicenseExpired();
@@ -1019,8 +1019,8 @@ internal sealed partial class PopupForm : Form
 				break;
 			}
 
-			case PopupType.ActivateDirectly:
-			case PopupType.ActivateByEmail:
+			case PopupType.TrialActivationDirectly:
+			case PopupType.TrialActivationByEmail:
 			{
 				// The total trial minutes are truncated to an int for display.
 				int trialMinutesTotal = (int)itpClient.GetActivationTrialMinutesTotal();
@@ -1029,8 +1029,8 @@ internal sealed partial class PopupForm : Form
 				break;
 			}
 
-			case PopupType.RenewDirectly:
-			case PopupType.RenewByEmail:
+			case PopupType.LicenseRenewalDirectly:
+			case PopupType.LicenseRenewalByEmail:
 			{
 				PopupContentFiller.Fill(webbrowser.Document);
 				break;
@@ -1046,7 +1046,7 @@ internal sealed partial class PopupForm : Form
 	private void FormClose()
 	{
 		// Ignore closes the window and leaves the host running whatever the licence state.
-		if (itpClient.PopupsSettings.HowToClose == PopupCloseBehavior.Ignore)
+		if (itpClient.PopupsSettings.HowToClose == PopupCloseBehavior.CloseWindow)
 		{
 			Close();
 			return;
@@ -1054,9 +1054,9 @@ internal sealed partial class PopupForm : Form
 
 		// Only the CheckActivated behaviour runs the licence checks below. Any value other than
 		// Ignore or CheckActivated returns without closing or exiting.
-		if (itpClient.PopupsSettings.HowToClose == PopupCloseBehavior.CheckActivated)
+		if (itpClient.PopupsSettings.HowToClose == PopupCloseBehavior.CloseSoftware)
 		{
-			if (popupType == PopupType.ActivateByEmail || popupType == PopupType.ActivateDirectly)
+			if (popupType == PopupType.TrialActivationByEmail || popupType == PopupType.TrialActivationDirectly)
 			{
 				if (!itpClient.IsSoftwareActivated())
 				{

@@ -224,10 +224,9 @@ namespace TelvoRix
 
             switch (updateStatus)
             {
-                case Constants.ClientCheckUpdatesResponseCode.Success:
-                // A disabled web control panel is handled like success, so any updates that come
-                // back are still listed.
-                case Constants.ClientCheckUpdatesResponseCode.WebControlPanelIsDisabled:
+                case PridaDor.Constants.ClientCheckUpdatesResponseCode.Ok:
+                // A cached answer is handled like success, so the cached updates are still listed.
+                case PridaDor.Constants.ClientCheckUpdatesResponseCode.OkButCache:
                     // Returns before ShowVersions, so the list from an earlier check stays on
                     // screen.
                     if ((productUpdates == null) || (productUpdates.Length == 0))

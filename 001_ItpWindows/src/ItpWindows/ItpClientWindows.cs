@@ -51,7 +51,7 @@ namespace ItpWindows {
         }
 
         protected override ProjectOptionsManualProtection CreateDefault() {
-            return ProjectOptionsService.CreateDefault(PlatformType.Windows, ProtectionScheme.NonProgrammableProtectionArmorite);
+            return ProjectOptionsService.CreateDefault(PlatformType.WindowsDesktop, ProtectionScheme.NonProgrammableProtectionArmorite);
         }
 
         protected override bool IsRegistrationNotificationByLaunchesRequired(Guid projectVersionId, int launchInterval) {
@@ -137,17 +137,17 @@ namespace ItpWindows {
                 return _bindings;
 
             switch (platformType) {
-                case PlatformType.Windows: {
+                case PlatformType.WindowsDesktop: {
                     _bindings = PlatformBindingFactory.CreateHardwareBindings();
                     break;
                 }
 
-                case PlatformType.AndroidMobile: {
+                case PlatformType.WindowsUser: {
                     _bindings = PlatformBindingFactory.CreateUserBindings();
                     break;
                 }
 
-                case PlatformType.AndroidTablet: {
+                case PlatformType.WindowsU3: {
                     _bindings = PlatformBindingFactory.CreateDriveBindings();
                     break;
                 }
@@ -190,7 +190,7 @@ namespace ItpWindows {
             // Switches are tried in this order, and only the first match is handled.
             if (commandLineArgumentsParser.IsActivateSwitch()) {
                 var response = ActivateSoftware();
-                if (response.ResponseCode == ClientActivationResponseCode.Accepted) {
+                if (response.ResponseCode == ClientActivationResponseCode.Ok) {
                     Console.WriteLine("Registration success.");
                 } else {
                     WriteCommandLineError(response.ToString());
@@ -201,7 +201,7 @@ namespace ItpWindows {
 
             if (commandLineArgumentsParser.TryGetRegister(out var registerCode)) {
                 var response = RegisterSoftware(registerCode);
-                if (response.ResponseCode == ClientRegistrationResponseCode.Accepted) {
+                if (response.ResponseCode == ClientRegistrationResponseCode.Ok) {
                     Console.WriteLine("Registration success.");
                 } else {
                     WriteCommandLineError(response.Message);
@@ -213,7 +213,7 @@ namespace ItpWindows {
             // registerCode is reused as the second out value of the renew switch.
             if (commandLineArgumentsParser.TryGetRenew(out var renewKey, out registerCode)) {
                 var response = RenewLicenseCode(renewKey, registerCode);
-                if (response.ResponseCode == ClientRenewalResponseCode.Accepted) {
+                if (response.ResponseCode == ClientRenewalResponseCode.Ok) {
                     Console.WriteLine("Registration success.");
                 } else {
                     WriteCommandLineError(response.ToString());

@@ -56,13 +56,13 @@ namespace ItpWindows.Forms {
         /// </summary>
         private void LoadFormValues() {
             switch ( Proxy.ProxyType ) {
-                case ProxyType.Socks4:
+                case ProxyType.IeProxy:
                     _radioSocks4.Checked = true;
                     break;
-                case ProxyType.Http:
+                case ProxyType.NoProxy:
                     _radioHttp.Checked = true;
                     break;
-                case ProxyType.Socks5:
+                case ProxyType.Custom:
                     _radioSocks5.Checked = true;
                     break;
             }
@@ -78,7 +78,7 @@ namespace ItpWindows.Forms {
         /// </summary>
         private void LoadFormFieldValues(ProxyType proxyType) {
             switch ( proxyType ) {
-                case ProxyType.Socks4: {
+                case ProxyType.IeProxy: {
                     var proxyHost = ProxyDetector.DetectProxy();
                     _textBoxHost.Text = proxyHost.Address;
                     _numericPort.Value = proxyHost.Port;
@@ -87,14 +87,14 @@ namespace ItpWindows.Forms {
                     _checkUseAuthentication.Checked = false;
                     break;
                 }
-                case ProxyType.Http:
+                case ProxyType.NoProxy:
                     _textBoxHost.Text = string.Empty;
                     _numericPort.Value = 8080;
                     _textBoxUsername.Text = string.Empty;
                     _textBoxPassword.Text = string.Empty;
                     _checkUseAuthentication.Checked = false;
                     break;
-                case ProxyType.Socks5:
+                case ProxyType.Custom:
                     _textBoxHost.Text = Proxy.Host.Address;
                     _numericPort.Value = Proxy.Host.Port;
                     _textBoxUsername.Text = Proxy.Username;
@@ -132,12 +132,12 @@ namespace ItpWindows.Forms {
         /// </summary>
         private ProxyType GetProxyType() {
             if ( _radioHttp.Checked )
-                return ProxyType.Http;
+                return ProxyType.NoProxy;
             if ( _radioSocks5.Checked )
-                return ProxyType.Socks5;
+                return ProxyType.Custom;
             if ( _radioSocks4.Checked )
-                return ProxyType.Socks4;
-            return ProxyType.Http;
+                return ProxyType.IeProxy;
+            return ProxyType.NoProxy;
         }
 
         private void _buttonCancel_Click(object sender, EventArgs e) {
@@ -151,14 +151,14 @@ namespace ItpWindows.Forms {
         }
 
         private void _radioSocks5_CheckedChanged(object sender, EventArgs e) {
-            LoadFormFieldValues(ProxyType.Socks5);
+            LoadFormFieldValues(ProxyType.Custom);
             // Every radio handler passes _radioSocks5.Checked. Host, port and authentication are
             // therefore editable only for SOCKS5, and the other types show their values read-only.
             EnableFormProxyType(_radioSocks5.Checked);
         }
 
         private void _radioHttp_CheckedChanged(object sender, EventArgs e) {
-            LoadFormFieldValues(ProxyType.Http);
+            LoadFormFieldValues(ProxyType.NoProxy);
             EnableFormProxyType(_radioSocks5.Checked);
         }
 
@@ -190,7 +190,7 @@ namespace ItpWindows.Forms {
         }
 
         private void _radioSocks4_CheckedChanged(object sender, EventArgs e) {
-            LoadFormFieldValues(ProxyType.Socks4);
+            LoadFormFieldValues(ProxyType.IeProxy);
             EnableFormProxyType(_radioSocks5.Checked);
         }
 

@@ -78,7 +78,8 @@ namespace PridaDor.Bo
 	{
 		Online      = 0,
 		SemiOnline  = 1,
-		Offline     = 2
+		Offline     = 2,
+		NonProgrammableProtectionArmorite = 3
 	}
 }
 //PridaDor_v4_6_0\PridaDor\Bo\RequestType.cs
@@ -242,7 +243,8 @@ namespace PridaDor.Bo.PluginsXml
 	public enum ShowActivationPopupType
 	{
 		DoNotShow,
-		ShowOnLaunch
+		ShowOnLaunch,
+		NextTime
 	}
 }
 //PridaDor_v4_6_0\PridaDor\Bo\PluginsXml\ShowRegistrationPopupType.cs
@@ -359,7 +361,8 @@ namespace PridaDor.Constants
 		CannotDeregister,
 		CannotRegister,
 		CannotCreateCertificate,
-		CannotUnbind
+		CannotUnbind,
+		ActivationNotFound
 	}
 }
 //PridaDor_v4_6_0\PridaDor\Constants\ClientRenewalResponseCode.cs

@@ -36,7 +36,7 @@ namespace ItpWindows.Services.Local {
                 return true;
 
             try {
-                if (!DateTime.TryParseExact(Encoding.Default.GetString(Convert.FromBase64String(lastNotificationUtc)), "O", CultureInfo.InvariantCulture, DateTimeStyles.None, out var dateTime))
+                if (!DateTime.TryParseExact(Encoding.Default.GetString(Convert.FromBase64String(lastNotificationUtc)), "O", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var dateTime))
                     return true;
 
                 var difference = DateTime.UtcNow - dateTime;
