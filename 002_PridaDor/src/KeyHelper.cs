@@ -1,9 +1,11 @@
 using System;
+using System.IO;
 using System.Text;
+using PridaDor.Constants;
 using PridaDor.Services.Local;
 
 /// <summary>
-/// Данный класс содержит устаревший механизм кэширования
+/// Кэш последнего использованного кода лицензии, по одному файлу на проект
 /// </summary>
 internal static class KeyHelper
 {
@@ -55,28 +57,47 @@ internal static class KeyHelper
     #region Public methods
 
     /// <summary>
-    /// Проверить кэшированные данные для реестра machineKey
+    /// Файл кэша для реестра machineKey, в папке данных пользователя
+    /// </summary>
+    private static string GetFilePath(Guid machineKey)
+    {
+        var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), Folders.ClientRoot);
+        Directory.CreateDirectory(folder);
+        return Path.Combine(folder, GetNameByMachineKey(machineKey));
+    }
+
+    /// <summary>
+    /// Сохранить кэшируемые данные для реестра machineKey
     /// </summary>
     /// <param name="machineKey"> ключ кэширования реестра </param>
     /// <param name="cashedData"> кэшируемые данные </param>
-    /// <returns> Всегда true </returns>
+    /// <returns> true, если данные записаны </returns>
     public static bool VerifyGuidKey(Guid machineKey, string cashedData)
     {
-        // Returns true for any key and data. Nothing is checked.
-        return true;
+        return CertificateFile.TryWriteAllBytes(GetFilePath(machineKey), Encoding.ASCII.GetBytes(EncodeTo64(cashedData)));
     }
 
     /// <summary>
     /// Загрузить кэшированные данные для реестра machineKey
     /// </summary>
     /// <param name="machineKey"> ключ кэширования реестра </param>
-    /// <param name="cachedData"> загруженные данные (всегда пустая строка) </param>
-    /// <returns> Всегда true </returns>
+    /// <param name="cachedData"> загруженные данные (пустая строка, если их нет) </param>
+    /// <returns> true, если данные прочитаны </returns>
     public static bool TryGetGuidKey(Guid machineKey, out string cachedData)
     {
-        // The out value is always empty, and the method reports success.
         cachedData = string.Empty;
-        return true;
+        byte[] bytes;
+        if (!CertificateFile.TryReadAllBytes(GetFilePath(machineKey), out bytes))
+            return false;
+        try
+        {
+            cachedData = DecodeFrom64(Encoding.ASCII.GetString(bytes));
+            return true;
+        }
+        catch (FormatException)
+        {
+            return false;
+        }
     }
 
     #endregion

@@ -279,14 +279,17 @@ internal sealed class LicenseStateManager
 
 	private IEnumerable<string> GetLicenseFileNames()
 	{
-		// Returns an empty list, so no license file is ever found.
-		return new List<string>();
+		// The licence files beside the program, in name order.
+		var files = Directory.GetFiles(FoldersService.WorkingFolder, "*" + FileExtensions.InPlaceLicense);
+		Array.Sort(files, StringComparer.OrdinalIgnoreCase);
+		return Array.ConvertAll(files, Path.GetFileName);
 	}
 
 	private bool TryFindRenewalFiles(out string[] files)
 	{
-		// Always reports no renewal files.
-		files = null;
-		return false;
+		// The renewal files beside the program, in name order; false when there are none.
+		files = Directory.GetFiles(FoldersService.WorkingFolder, "*" + FileExtensions.InPlaceRenewal);
+		Array.Sort(files, StringComparer.OrdinalIgnoreCase);
+		return files.Length > 0;
 	}
 }
