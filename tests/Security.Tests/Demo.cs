@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using PridaDor.Constants;
+using ItpApiPlatformWindows;
+using PridaDor.Bo.PluginsXml;
+using PridaDor.Services;
+using PridaDor.Services.Local;
+
+/// <summary>
+/// The demo project as the program runs it, and the removal of what a test left in the user's
+/// data folders.
+/// </summary>
+internal static class Demo
+{
+    public static ProjectOptionsManualProtection Options()
+    {
+        return ProjectOptionsService.ReadFromSettings();
+    }
+
+    /// <summary>
+    /// A client started as FormMain starts it, on clean data. An unactivated trial counts as
+    /// elapsed, so its reminder thread opens the registration window at once; it is closed here.
+    /// </summary>
+    public static ItpApiClient Start()
+    {
+        Clean();
+        var client = new ItpApiClient();
+        client.Init();
+        Close(WaitForForm(PopupType.TrialRegistrationDirectly.ToString()));
+        return client;
+    }
+
+    public static Form WaitForForm(string title)
+    {
+        for (var i = 0; i < 300; i++)
+        {
+            var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title && f.IsHandleCreated);
+            if (form != null)
+                return form;
+            Thread.Sleep(100);
+        }
+        throw new TimeoutException(title);
+    }
+
+    /// <summary>
+    /// Closes a window on its own thread and waits until it is gone.
+    /// </summary>
+    public static void Close(Form form)
+    {
+        form.Invoke(new Action(form.Close));
+        for (var i = 0; i < 300 && Application.OpenForms.Cast<Form>().Contains(form); i++)
+        {
+            Thread.Sleep(100);
+        }
+    }
+
+    /// <summary>
+    /// Options of a project version of the test's own, so its data folder is its own.
+    /// </summary>
+    public static ProjectOptionsManualProtection OwnVersion()
+    {
+        var options = Options();
+        options.Version = Guid.NewGuid();
+        return options;
+    }
+
+    public static void Clean()
+    {
+        Clean(Options());
+    }
+
+    public static void Clean(ProjectOptionsManualProtection options)
+    {
+        Directory.Delete(FoldersService.CreateProjectVersionFolder(options.PlatformType, options.Version), true);
+        var lastCode = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MelreRix",
+            options.ProjectId.ToString("N") + FoldersService.GetWorkingFolderHash() + options.ProjectId.ToString("N"));
+        File.Delete(lastCode);
+    }
+}
