@@ -58,12 +58,15 @@ internal static class Demo
     }
 
     /// <summary>
-    /// Options of a project version of the test's own, so its data folder is its own.
+    /// Options of a project version of the test's own, so its data folder is its own, with the
+    /// server links stored as a first start stores them.
     /// </summary>
     public static ProjectOptionsManualProtection OwnVersion()
     {
         var options = Options();
         options.Version = Guid.NewGuid();
+        new ConnectionLinkStore(options.PlatformType, options.Version).SaveWithEncryption(
+            KeyFactory.ReadSymmetricKey(options.AesEncryptionKey), KeyFactory.ReadString(options.RemoteServices));
         return options;
     }
 
