@@ -1,4 +1,11 @@
 using System;
+using System.IO;
+using System.Reflection;
+using ItpWindows.Forms;
+using ItpWindows.Services.Local;
+using Microsoft.Win32;
+using PridaDor.Bo;
+using PridaDor.Services.Local;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -39,5 +46,100 @@ public class WindowsClientTests : IDisposable
 
         Assert.True(shown.Wait(TimeSpan.FromSeconds(30)));
         Assert.Equal(ClientActivationResponseCode.Ok, shown.Result.ResponseCode);
+    }
+
+    [Fact]
+    public void RegistrationAndRenewalWindowsOpenWithTheirPages()
+    {
+        var client = Demo.Start();
+
+        var registration = Task.Run(() => client.ShowRegistrationWindow());
+        Demo.Close(Demo.WaitForForm(PopupType.TrialRegistrationDirectly.ToString()));
+        Assert.True(registration.Wait(TimeSpan.FromSeconds(30)));
+        var renewal = Task.Run(() => client.ShowRenewalWindow());
+        Demo.Close(Demo.WaitForForm(PopupType.LicenseRenewalDirectly.ToString()));
+        Assert.True(renewal.Wait(TimeSpan.FromSeconds(30)));
+    }
+
+    [Fact]
+    public void EveryPopupTypeHasItsPageBesideTheProgram()
+    {
+        var session = new PopupSession(Path.Combine(FoldersService.WorkingFolder, Folders.Popups.Root), Demo.Options().PopupsSettingsV2.DefaultLanguage);
+
+        foreach (PopupType popupType in Enum.GetValues(typeof(PopupType)))
+        {
+            Assert.Equal(popupType != PopupType.All, session.PopupFileExists(popupType));
+        }
+        session.SetLanguage("1049");
+        Assert.False(session.PopupFileExists(PopupType.TrialActivationDirectly));
+        Assert.Equal(284, session.GetWindowSize(PopupType.TrialActivationDirectly).Width);
+    }
+
+    [Fact]
+    public void PopupLinksNameTheirEvent()
+    {
+        var getEventId = typeof(PopupForm).GetMethod("GetEventId", BindingFlags.NonPublic | BindingFlags.Static);
+
+        Assert.Equal("ID_ACTIVATE_SOFTWARE", getEventId.Invoke(null, new object[] { "itp:$/$ID_ACTIVATE_SOFTWARE.sprocket" }).ToString());
+        Assert.Equal("ID_CLOSE_WINDOW", getEventId.Invoke(null, new object[] { "ITP:$/$ID_CLOSE_WINDOW.sprocket" }).ToString());
+        Assert.Equal("None", getEventId.Invoke(null, new object[] { "https://example.com/ID_CLOSE_WINDOW.sprocket" }).ToString());
+        Assert.Equal("None", getEventId.Invoke(null, new object[] { "itp:$/$?ChangeLanguage&id=1049" }).ToString());
+    }
+
+    [Fact]
+    public void RemindersByLaunchesAndByDaysFollowTheirIntervals()
+    {
+        var version = Guid.NewGuid();
+        // The launch count's key and value names are hidden strings, empty here, so the count
+        // sits in the default value of the user's root key.
+        Registry.CurrentUser.DeleteValue(string.Empty, false);
+        try
+        {
+            // No stored count reads as the first launch.
+            Assert.False(LaunchTracker.ShouldRun(version, 2));
+            LaunchTracker.IncrementLaunchCount(version);
+            Assert.True(LaunchTracker.ShouldRun(version, 2));
+            LaunchTracker.IncrementLaunchCount(version);
+            Assert.False(LaunchTracker.ShouldRun(version, 2));
+            Assert.True(LaunchTracker.ShouldRun(version, 1));
+
+            Assert.True(LocaRegistrationNotifyByDaysService.IsNotificationRequired(version, 1));
+            LocaRegistrationNotifyByDaysService.SaveNotificationDateInRegistry(version);
+            Assert.False(LocaRegistrationNotifyByDaysService.IsNotificationRequired(version, 1));
+            Assert.True(LocaRegistrationNotifyByDaysService.IsNotificationRequired(version, 0));
+        }
+        finally
+        {
+            Registry.CurrentUser.DeleteValue(string.Empty, false);
+            Registry.CurrentUser.DeleteValue("Notify." + version.ToString("D") + "." + FoldersService.GetWorkingFolderHash(), false);
+        }
+    }
+
+    [Fact]
+    public void UnbindDialogListsTheMachinesAndReturnsTheTickedOnes()
+    {
+        var machines = new[] { PlatformBindingFactory.CreateHardwareBindings(), PlatformBindingFactory.CreateUserBindings() };
+        using var form = new FormAssignedPlatforms(machines, false);
+        var list = form.Controls.OfType<CheckedListBox>().Single();
+
+        Assert.Equal(2, list.Items.Count);
+        Assert.StartsWith("ComputerName: " + Environment.MachineName, list.Items[0].ToString());
+        list.SetItemChecked(1, true);
+        Assert.Same(machines[1], form.GetPlatformsToUnbind().Single());
+    }
+
+    [Fact]
+    public void BindingsAreTheSameOnEveryCallAndDifferByKind()
+    {
+        var hardware = PlatformBindingFactory.CreateHardwareBindings();
+        var user = PlatformBindingFactory.CreateUserBindings();
+        var drive = PlatformBindingFactory.CreateDriveBindings();
+
+        Assert.Equal(hardware, PlatformBindingFactory.CreateHardwareBindings());
+        Assert.Equal(drive, PlatformBindingFactory.CreateDriveBindings());
+        Assert.NotEqual(hardware, user);
+        Assert.Equal(new[] { PlatformType.WindowsDesktop, PlatformType.WindowsUser, PlatformType.WindowsU3 }, new[] { hardware.PlatformType, user.PlatformType, drive.PlatformType });
+        Assert.Equal(PlatformBindingsProvider.GetKeysByPlatform(PlatformType.WindowsUser).BindingNames, user.BindingCodes.Select(code => code.Name));
+        Assert.Equal(BindingKey.WindowsU3.DriveSerial, drive.BindingCodes[0].Name);
     }
 }
