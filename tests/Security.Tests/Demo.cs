@@ -46,13 +46,15 @@ internal static class Demo
     }
 
     /// <summary>
-    /// Closes a window on its own thread and waits until it is gone.
+    /// Closes a window on its own thread and waits until it is gone. A close that comes while
+    /// the window is still being shown can be lost, so it is repeated.
     /// </summary>
     public static void Close(Form form)
     {
-        form.Invoke(new Action(form.Close));
-        for (var i = 0; i < 300 && Application.OpenForms.Cast<Form>().Contains(form); i++)
+        for (var i = 0; i < 150 && Application.OpenForms.Cast<Form>().Contains(form); i++)
         {
+            if (i % 10 == 0)
+                form.BeginInvoke(new Action(form.Close));
             Thread.Sleep(100);
         }
     }
