@@ -81,4 +81,10 @@ public class DemoProgramTests : IDisposable
         Assert.Equal(ClientCheckUpdatesResponseCode.CannotCheck, client.CheckForUpdates(out _, out _));
         Assert.Equal(ClientSubscribeForNewsResponseCode.CannotSubscribe, client.SubscribeForNews("someone@example.com").ResponseCode);
     }
+
+    [Fact]
+    public void DeactivationWithoutATrialReportsNotActivated()
+    {
+        Assert.Equal(ClientDeactivateSoftwareResponseCode.NotActivated, Demo.Start().DeactivateSoftware());
+    }
 }

@@ -5,6 +5,8 @@ using ItpWindows.Forms;
 using ItpWindows.Services.Local;
 using Microsoft.Win32;
 using PridaDor.Bo;
+using PridaDor.Bo.Core;
+using PridaDor.Services;
 using PridaDor.Services.Local;
 using System.Linq;
 using System.Threading;
@@ -141,5 +143,34 @@ public class WindowsClientTests : IDisposable
         Assert.Equal(new[] { PlatformType.WindowsDesktop, PlatformType.WindowsUser, PlatformType.WindowsU3 }, new[] { hardware.PlatformType, user.PlatformType, drive.PlatformType });
         Assert.Equal(PlatformBindingsProvider.GetKeysByPlatform(PlatformType.WindowsUser).BindingNames, user.BindingCodes.Select(code => code.Name));
         Assert.Equal(BindingKey.WindowsU3.DriveSerial, drive.BindingCodes[0].Name);
+    }
+
+    [Fact]
+    public void ProxySettingsAreEditedInTheDialogAndKeptEncrypted()
+    {
+        var custom = new ProxySettings { ProxyType = ProxyType.Custom, Host = new ProxyHost { Address = "proxy.example", Port = 3128 }, UseAuthentication = true, Username = "user", Password = "secret" };
+        using var form = new FormProxySettings(custom);
+        foreach (var handler in new[] { "FormProxySettings_Load", "ConfigureSettings" })
+        {
+            typeof(FormProxySettings).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+        Assert.NotSame(custom, form.Proxy);
+        Assert.Equal(ProxyType.Custom, form.Proxy.ProxyType);
+        Assert.Equal("proxy.example", form.Proxy.Host.Address);
+        Assert.Equal(3128, form.Proxy.Host.Port);
+
+        var file = Path.GetTempFileName();
+        try
+        {
+            Assert.True(new ProxySettingsService().Save(file, form.Proxy));
+            var loaded = new ProxySettingsService().Load(file);
+            Assert.Equal("secret", loaded.Password);
+            Assert.Equal(3128, loaded.Host.Port);
+            Assert.DoesNotContain("secret", File.ReadAllText(file));
+        }
+        finally
+        {
+            File.Delete(file);
+        }
     }
 }
