@@ -293,7 +293,7 @@ internal sealed partial class PopupForm : Form
 
 		if (activationResponse.ResponseCode == ClientActivationResponseCode.CannotActivate)
 		{
-			// On the activation limit, the form switches to an email page only if that page's file
+			// When activation could not be done, the form switches to an email page only if that page's file
 			// exists. Otherwise it stays on the current page without any message.
 			PopupType popupTypeToShow = (itpClient.IsTrialEnabled() ? PopupType.TrialActivationByEmail : PopupType.RetailRegistrationByEmail);
 			if (desktop.PopupFileExists(popupTypeToShow))
@@ -306,7 +306,7 @@ internal sealed partial class PopupForm : Form
 
 		if (activationResponse.ResponseCode == ClientActivationResponseCode.TrialIsExpired)
 		{
-			// With the Ignore close behaviour, an expired or invalid licence simply closes the
+			// With the CloseWindow close behaviour, an expired or invalid licence simply closes the
 			// popup instead of offering registration.
 			if (itpClient.PopupsSettings.HowToClose == PopupCloseBehavior.CloseWindow)
 			{
@@ -375,7 +375,8 @@ internal sealed partial class PopupForm : Form
 			return true;
 		}
 
-		// When the data already exists, the form stays open and shows no message.
+		// When the user cancelled unbinding at the computer limit, the form stays open and shows no
+		// message.
 		if (registrationResponse.ResponseCode == ClientRegistrationResponseCode.ComputersLimitUnbindAllowed)
 		{
 			return true;
@@ -462,7 +463,7 @@ internal sealed partial class PopupForm : Form
 			return true;
 		}
 
-		// When the renewal is not found, the form falls back to the renew-by-email page, if that
+		// When renewal could not be done, the form falls back to the renew-by-email page, if that
 		// page exists.
 		if (renewLicenseResponse.ResponseCode == ClientRenewalResponseCode.CannotRenew)
 		{
@@ -1045,15 +1046,15 @@ internal sealed partial class PopupForm : Form
 
 	private void FormClose()
 	{
-		// Ignore closes the window and leaves the host running whatever the licence state.
+		// CloseWindow closes the window and leaves the host running whatever the licence state.
 		if (itpClient.PopupsSettings.HowToClose == PopupCloseBehavior.CloseWindow)
 		{
 			Close();
 			return;
 		}
 
-		// Only the CheckActivated behaviour runs the licence checks below. Any value other than
-		// Ignore or CheckActivated returns without closing or exiting.
+		// Only the CloseSoftware behaviour runs the licence checks below. Any value other than
+		// CloseWindow or CloseSoftware returns without closing or exiting.
 		if (itpClient.PopupsSettings.HowToClose == PopupCloseBehavior.CloseSoftware)
 		{
 			if (popupType == PopupType.TrialActivationByEmail || popupType == PopupType.TrialActivationDirectly)
