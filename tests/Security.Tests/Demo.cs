@@ -83,5 +83,8 @@ internal static class Demo
         var lastCode = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MelreRix",
             options.ProjectId.ToString("N") + FoldersService.GetWorkingFolderHash() + options.ProjectId.ToString("N"));
         File.Delete(lastCode);
+        var root = Path.GetDirectoryName(lastCode);
+        if (!Directory.EnumerateFileSystemEntries(root).Any())
+            Directory.Delete(root);
     }
 }
