@@ -50,6 +50,10 @@ public class DemoProgramTests : IDisposable
         Assert.Equal("not set", Field<Label>(form, "lTrialDaysLeft").Text);
         Assert.Equal("TELVORIX-SAMPLE-0001", Field<TextBox>(form, "tbLicenseCode").Text);
         Assert.StartsWith("Activation starts the trial.", Field<Label>(form, "label5").Text);
+
+        // No browser is registered here, so the restore-code link opens nothing and shows no error.
+        typeof(FormMain).GetMethod("llRestoreCode_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+        Assert.False(LocalSystem.DefaultBrowser.OpenUrl("http://licensing.example/RestoreLicenseCode.aspx"));
     }
 
     [Fact]
