@@ -1,14 +1,13 @@
 using System;
-using System.Collections.Generic;
 using PridaDor.Bo;
 using PridaDor.Bo.Core;
 using PridaDor.Bo.Core.Request;
 using PridaDor.Bo.Core.Response;
-using PridaDor.Services.Encryption;
 
 /// <summary>
-/// Asks the known servers for the current list of links and stores it. It posts by itself,
-/// because RequestClient calls it when a post fails and going through it again would loop.
+/// Asks the known servers for the current list of links and stores it. Each server is asked
+/// through RequestClient.TryExecuteAt, since TryExecuteRequest calls this updater when a post
+/// fails and going through it again would loop.
 /// </summary>
 internal sealed class ConnectionLinkUpdater
 {
@@ -28,28 +27,8 @@ internal sealed class ConnectionLinkUpdater
 	{
 		foreach (var link in links)
 		{
-			var clientKey = RsaService.CreateRsaKey();
-			var request = new RequestBase { ClientRsaPublicKey = clientKey.ToPublicKey() };
-			var sessionKey = new RijndaelService().Key;
-			var body = EncryptedRequestCodec.EncryptRequest(RequestType.GetRemoteServices, request, sessionKey);
-			var envelope = MessageEnvelopeCodec.EncodeIdentifiedEnvelope(RequestType.GetRemoteServices, KeyWrapper.WrapKey(sessionKey, serverKey), body, versionId);
-
-			var client = new HttpPostClient(_proxySettings);
-			client.SetUrl(link);
-			var form = new List<KeyValuePair<string, string>>
-			{
-				new KeyValuePair<string, string>(RequestType.GetRemoteServices.ToString(), Convert.ToBase64String(envelope))
-			};
-			byte[] answer;
-			System.Text.Encoding encoding;
-			if (!client.TryPost(form, ResourceCache.GetString(656750649)) || !client.TryReadResponse(65536, out answer, out encoding))
-				continue;
-
-			byte[] responseKeyData, responseBody;
-			object unwrappedKey, response;
-			if (!MessageEnvelopeCodec.TryDecodeEnvelope(RequestType.GetRemoteServices, answer, out responseKeyData, out responseBody)
-				|| !KeyWrapper.TryUnwrapKey(responseKeyData, clientKey, out unwrappedKey)
-				|| !EncryptedRequestCodec.TryDecryptResponse(RequestType.GetRemoteServices, responseBody, (SymmetricKey)unwrappedKey, out response))
+			object response;
+			if (!new RequestClient(_platformType, _proxySettings).TryExecuteAt(link, RequestType.GetRemoteServices, new RequestBase(), serverKey, versionId, out response))
 				continue;
 
 			var newLinks = KeyFactory.ReadString(((RemoteServicesResponse)response).RemoteServices);

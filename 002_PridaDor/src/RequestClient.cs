@@ -24,6 +24,22 @@ internal sealed class RequestClient
     public bool TryExecuteRequest(RequestType type, RequestBase request, SymmetricKey key,
         RsaPublicKey serverKey, Guid versionId, out object response)
     {
+        return TryExecute(null, type, request, key, serverKey, versionId, out response);
+    }
+
+    /// <summary>
+    /// Sends to the one link given, without falling back to other links or refreshing them; the
+    /// link updater asks each server this way.
+    /// </summary>
+    public bool TryExecuteAt(string link, RequestType type, RequestBase request, RsaPublicKey serverKey,
+        Guid versionId, out object response)
+    {
+        return TryExecute(link, type, request, null, serverKey, versionId, out response);
+    }
+
+    private bool TryExecute(string link, RequestType type, RequestBase request, SymmetricKey key,
+        RsaPublicKey serverKey, Guid versionId, out object response)
+    {
         response = null;
         // A new client RSA key pair is made per request, so only this call can unwrap the response
         // key.
@@ -39,7 +55,7 @@ internal sealed class RequestClient
         byte[] envelope = MessageEnvelopeCodec.EncodeIdentifiedEnvelope(type, wrappedKey, encryptedRequest, versionId);
         byte[] responseData;
         // The local key only opens the stored link list; it is not used to encrypt the request.
-        if (!TrySend(type, envelope, key, serverKey, versionId, out responseData))
+        if (!(link == null ? TrySend(type, envelope, key, serverKey, versionId, out responseData) : TryPost(link, type, envelope, out responseData)))
         {
             return false;
         }
