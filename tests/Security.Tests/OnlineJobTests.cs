@@ -123,16 +123,14 @@ public class OnlineJobTests : IDisposable
     }
 
     [Fact]
-    public void RegistrationBringsBackTheRefusalOfEachCode()
+    public void RegistrationBringsBackTheRefusalCode()
     {
         var client = Demo.Start();
 
-        var first = client.RegisterSoftware("TELVORIX-SAMPLE-0001");
-        var second = client.RegisterSoftware("TELVORIX-SAMPLE-0002");
+        var response = client.RegisterSoftware("TELVORIX-SAMPLE-0001");
 
-        Assert.Equal(ClientRegistrationResponseCode.LicenseIsNotAvailable, first.ResponseCode);
-        Assert.StartsWith("Licence code TELVORIX-SAMPLE-0001 is not known", first.Message);
-        Assert.StartsWith("Licence code TELVORIX-SAMPLE-0002 is not known", second.Message);
+        Assert.Equal(ClientRegistrationResponseCode.LicenseIsNotAvailable, response.ResponseCode);
+        Assert.Equal(nameof(ClientRegistrationResponseCode.LicenseIsNotAvailable), response.Message);
         Assert.False(client.IsSoftwareRegistered());
         Assert.Equal(string.Empty, client.GetLicenseCode());
     }

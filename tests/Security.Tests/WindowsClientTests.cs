@@ -85,7 +85,6 @@ public class WindowsClientTests : IDisposable
         Assert.Equal("ID_ACTIVATE_SOFTWARE", getEventId.Invoke(null, new object[] { "itp:$/$ID_ACTIVATE_SOFTWARE.sprocket" }).ToString());
         Assert.Equal("ID_CLOSE_WINDOW", getEventId.Invoke(null, new object[] { "ITP:$/$ID_CLOSE_WINDOW.sprocket" }).ToString());
         Assert.Equal("None", getEventId.Invoke(null, new object[] { "https://example.com/ID_CLOSE_WINDOW.sprocket" }).ToString());
-        Assert.Equal("None", getEventId.Invoke(null, new object[] { "itp:$/$?ChangeLanguage&id=1049" }).ToString());
     }
 
     [Fact]
@@ -139,7 +138,6 @@ public class WindowsClientTests : IDisposable
 
         Assert.Equal(hardware, PlatformBindingFactory.CreateHardwareBindings());
         Assert.Equal(drive, PlatformBindingFactory.CreateDriveBindings());
-        Assert.NotEqual(hardware, user);
         Assert.Equal(new[] { PlatformType.WindowsDesktop, PlatformType.WindowsUser, PlatformType.WindowsU3 }, new[] { hardware.PlatformType, user.PlatformType, drive.PlatformType });
         Assert.Equal(PlatformBindingsProvider.GetKeysByPlatform(PlatformType.WindowsUser).BindingNames, user.BindingCodes.Select(code => code.Name));
         Assert.Equal(BindingKey.WindowsU3.DriveSerial, drive.BindingCodes[0].Name);

@@ -966,11 +966,6 @@ namespace PridaDor
                 // GetLastUsedLicenseCode later reads it back.
                 KeyHelper.VerifyGuidKey(_projectOptions.ProjectId, licenseCode);
             }
-            // A refusal carries the server's message, as ActivateSoftware returns it.
-            if (result != ClientRegistrationResponseCode.Ok && _registration != null)
-            {
-                return new RegistrationResponse(result, _registration.Message);
-            }
             return new RegistrationResponse(result);
         }
 
