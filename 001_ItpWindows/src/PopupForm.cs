@@ -514,10 +514,12 @@ internal sealed partial class PopupForm : Form
 
 	private bool openProxySettingsClicked()
 	{
-		FormProxySettings changeProxyForm = new FormProxySettings(itpClient.GetProxySettings());
-		if (changeProxyForm.ShowDialog(this) == DialogResult.OK)
+		using (FormProxySettings changeProxyForm = new FormProxySettings(itpClient.GetProxySettings()))
 		{
-			itpClient.SetProxy(changeProxyForm.Proxy);
+			if (changeProxyForm.ShowDialog(this) == DialogResult.OK)
+			{
+				itpClient.SetProxy(changeProxyForm.Proxy);
+			}
 		}
 		return true;
 	}
@@ -876,7 +878,7 @@ internal sealed partial class PopupForm : Form
 		string tagNameUpperCase = tagName.ToUpper();
 		foreach (string jsEventSource in JsEventSources)
 		{
-			if (String.CompareOrdinal(jsEventSource, tagNameUpperCase) == 0)
+			if (String.Compare(jsEventSource, tagNameUpperCase, StringComparison.OrdinalIgnoreCase) == 0)
 			{
 				return true;
 			}

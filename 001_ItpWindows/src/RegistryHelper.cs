@@ -34,12 +34,9 @@ internal sealed class RegistryHelper
             return value != null;
         }
     }
-    /// <summary>
-    /// Opens the subkey read-only, because no writable flag is passed.
-    /// </summary>
     public static bool DeleteRegistryValue(Microsoft.Win32.RegistryKey root, string subKeyName, string valueName)
     {
-        using (var key = root.OpenSubKey(subKeyName, Microsoft.Win32.RegistryKeyPermissionCheck.Default))
+        using (var key = root.OpenSubKey(subKeyName, Microsoft.Win32.RegistryKeyPermissionCheck.ReadWriteSubTree))
         {
             if (key == null)
             {

@@ -103,6 +103,9 @@ public class WindowsClientTests : IDisposable
             LaunchTracker.IncrementLaunchCount(version);
             Assert.False(LaunchTracker.ShouldRun(version, 2));
             Assert.True(LaunchTracker.ShouldRun(version, 1));
+            Assert.True(LaunchTracker.ShouldRun(version, 3));
+            Assert.True(RegistryHelper.DeleteRegistryValue(Registry.CurrentUser, string.Empty, string.Empty));
+            Assert.False(LaunchTracker.ShouldRun(version, 3));
 
             Assert.True(LocaRegistrationNotifyByDaysService.IsNotificationRequired(version, 1));
             LocaRegistrationNotifyByDaysService.SaveNotificationDateInRegistry(version);
@@ -147,15 +150,23 @@ public class WindowsClientTests : IDisposable
     public void ProxySettingsAreEditedInTheDialogAndKeptEncrypted()
     {
         var custom = new ProxySettings { ProxyType = ProxyType.Custom, Host = new ProxyHost { Address = "proxy.example", Port = 3128 }, UseAuthentication = true, Username = "user", Password = "secret" };
-        using var form = new FormProxySettings(custom);
-        foreach (var handler in new[] { "FormProxySettings_Load", "ConfigureSettings" })
+        static void LoadAndConfirm(FormProxySettings dialog)
         {
-            typeof(FormProxySettings).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            foreach (var handler in new[] { "FormProxySettings_Load", "ConfigureSettings" })
+            {
+                typeof(FormProxySettings).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+            }
         }
+        using var form = new FormProxySettings(custom);
+        LoadAndConfirm(form);
         Assert.NotSame(custom, form.Proxy);
         Assert.Equal(ProxyType.Custom, form.Proxy.ProxyType);
         Assert.Equal("proxy.example", form.Proxy.Host.Address);
         Assert.Equal(3128, form.Proxy.Host.Port);
+        custom.Host.Port = 10080;
+        using var highPort = new FormProxySettings(custom);
+        LoadAndConfirm(highPort);
+        Assert.Equal(10080, highPort.Proxy.Host.Port);
 
         var file = Path.GetTempFileName();
         try

@@ -74,7 +74,7 @@ namespace ItpWindows.Forms {
         /// <summary>
         /// Socks4 fills host and port from the detected proxy, Http clears everything and suggests
         /// port 8080, and Socks5 restores the saved values. Setting _numericPort.Value outside
-        /// Minimum..Maximum throws; Maximum is 9999.
+        /// Minimum..Maximum throws; Maximum is 65535, the highest port.
         /// </summary>
         private void LoadFormFieldValues(ProxyType proxyType) {
             switch ( proxyType ) {
@@ -254,7 +254,7 @@ namespace ItpWindows.Forms {
             _labelPort.Name = Strings.Decode(-1776056904);
 
             resources.ApplyResources(_numericPort, Strings.Decode(-1776056887));
-            _numericPort.Maximum = new decimal(new[] { 9999, 0, 0, 0 });
+            _numericPort.Maximum = new decimal(new[] { 65535, 0, 0, 0 });
             _numericPort.Name = Strings.Decode(-1776056887);
 
             resources.ApplyResources(_labelField, Strings.Decode(-1776056876));
