@@ -27,10 +27,10 @@ internal sealed class HtmlEncoder
     private static char[] EntityEndChars = new char[] { ';', '&' };
 
     /// <summary>
-    /// In Default mode IsAllowedCodePoint always returns false, so numeric entities are left
-    /// unchanged.
+    /// In Strict mode numeric entities are decoded unless they name a surrogate or a code point
+    /// above 0x10FFFF.
     /// </summary>
-    private static readonly EncodingMode Mode = EncodingMode.Default;
+    private static readonly EncodingMode Mode = EncodingMode.Strict;
 
     public static string Encode(string value)
     {

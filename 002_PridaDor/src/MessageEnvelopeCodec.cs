@@ -53,7 +53,14 @@ internal sealed class MessageEnvelopeCodec
 		if (!CorrectAndEqual(systemMessage, type))
 			return false;
 
-		encryptedMessage = Convert.FromBase64String(systemMessage.EncryptedMessage);
+		try
+		{
+			encryptedMessage = Convert.FromBase64String(systemMessage.EncryptedMessage);
+		}
+		catch (Exception)
+		{
+			return false;
+		}
 		key = Convert.FromBase64String(systemMessage.MD5Key);
 
 		return true;
@@ -164,7 +171,14 @@ internal sealed class MessageEnvelopeCodec
 			return false;
 
 		projectId = new Guid(systemMessage.ProjectId);
-		encryptedMessage = Convert.FromBase64String(systemMessage.EncryptedMessage);
+		try
+		{
+			encryptedMessage = Convert.FromBase64String(systemMessage.EncryptedMessage);
+		}
+		catch (Exception)
+		{
+			return false;
+		}
 		key = Convert.FromBase64String(systemMessage.MD5Key);
 
 		return true;
@@ -185,7 +199,8 @@ internal sealed class MessageEnvelopeCodec
 		if (message.SystemMessageType != (Int32)expected)
 			return false;
 
-		if (new Guid(message.ProjectId) == Guid.Empty)
+		Guid projectId;
+		if (!Guid.TryParse(message.ProjectId, out projectId) || projectId == Guid.Empty)
 			return false;
 
 		Byte[] key;

@@ -22,12 +22,11 @@ internal sealed class NtpTimeClient
 		// = 27, a version-3 client request.
 		ntpData[0] = (byte) ((leapIndicator << 6) + (versionNumber << 3) + mode);
 
-		// Only the first resolved address is tried, and the socket is IPv4 only, so an IPv6 first
-		// address fails.
+		// Only the first resolved address is tried; the socket takes its address family.
 		var addresses = Dns.GetHostEntry(_host).AddressList;
 		var ipEndPoint = new IPEndPoint(addresses[0], 123);
 		Socket socket;
-		using (socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+		using (socket = new Socket(ipEndPoint.AddressFamily, SocketType.Dgram, ProtocolType.Udp))
 		{
 			socket.Connect(ipEndPoint);
 			// A three-second timeout makes an unanswered request throw a SocketException instead

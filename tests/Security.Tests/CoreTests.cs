@@ -119,6 +119,8 @@ public class CoreTests
         var readBack = (PlatformBindings)XmlFileSerializer.LoadFromBytes(XmlFileSerializer.SerializeToBytes(serializer, bindings), serializer);
 
         Assert.True(bindings.Equals(readBack));
+        readBack.Version = 2;
+        Assert.Contains(readBack, new System.Collections.Generic.HashSet<PlatformBindings> { bindings });
         Assert.False(bindings.Equals(Bindings(PlatformType.WindowsDesktop, "bios-2")));
         Assert.False(bindings.Equals(Bindings(PlatformType.WindowsUser, "bios-1")));
     }
@@ -128,10 +130,15 @@ public class CoreTests
     {
         var thread = new BackgroundThread();
         var release = new ManualResetEvent(false);
-        Assert.True(thread.RunAsync(() => release.WaitOne()));
+        var uiCulture = Thread.CurrentThread.CurrentUICulture;
+        Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("de-DE");
+        System.Globalization.CultureInfo workerUiCulture = null;
+        Assert.True(thread.RunAsync(() => { workerUiCulture = Thread.CurrentThread.CurrentUICulture; release.WaitOne(); }));
+        Thread.CurrentThread.CurrentUICulture = uiCulture;
         Assert.False(thread.RunAsync(() => { }));
         release.Set();
         while (thread.IsBusy) Thread.Sleep(10);
+        Assert.Equal("de-DE", workerUiCulture.Name);
         Assert.True(thread.RunAsync(() => { }));
 
         thread.CancelAsync();

@@ -64,6 +64,7 @@ public class OnlineJobTests : IDisposable
         Assert.Equal(ClientCheckUpdatesResponseCode.Ok, client.CheckForUpdates(out var updates, out var message));
         Assert.Equal(new[] { "1.2", "1.3" }, Array.ConvertAll(updates, update => update.Version));
         Assert.Equal(3, updates[1].Changes.Split('\n').Length);
+        Assert.EndsWith("Faster start \u2013 half the time", updates[0].Changes);
         Assert.Equal("4 versions published.", message);
 
         Assert.Equal(ClientCheckUpdatesResponseCode.OkButCache, client.CheckForUpdates(out updates, out message));

@@ -569,9 +569,17 @@ namespace PridaDor.Services.Threads														//PridaDor_v4_6_0\PridaDor\Serv
 		/// </summary>
 		private void CancelPending()
 		{
-			while (_threadsToFinish.Count > 0)
+			while (true)
 			{
-				if(Finish(_threadsToFinish[0])) lock(_threadsToFinish) _threadsToFinish.RemoveAt(0);
+				ThreadEntry entry;
+				// The queue is read and found empty under the lock, and _cancelThread cleared there,
+				// so an entry added after that starts a new cancel thread.
+				lock(_threadsToFinish)
+				{
+					if (_threadsToFinish.Count == 0) { _cancelThread = null; return; }
+					entry = _threadsToFinish[0];
+				}
+				if(Finish(entry)) lock(_threadsToFinish) _threadsToFinish.RemoveAt(0);
 			}
 		}
 
@@ -593,12 +601,12 @@ namespace PridaDor.Services.Threads														//PridaDor_v4_6_0\PridaDor\Serv
 	    {
 		    	_threadsToFinish.Add(new ThreadEntry(_backgroundThread, bSmallWait));
 					_backgroundThread = null;
+	    	// Only one cancel thread drains the queue; an active one picks up the entry just added.
+	    	if(IsThreadRunning(_cancelThread)) return true;
+				// A background thread, so pending aborts never keep the process alive on exit.
+				_cancelThread = new Thread(CancelPending){IsBackground = true};
+				_cancelThread.Start();
 	    }
-    	// Only one cancel thread drains the queue; an active one picks up the entry just added.
-    	if(IsThreadRunning(_cancelThread)) return true;
-			// A background thread, so pending aborts never keep the process alive on exit.
-			_cancelThread = new Thread(CancelPending){IsBackground = true};
-			_cancelThread.Start();
 			return true;
     }
 
@@ -614,7 +622,7 @@ namespace PridaDor.Services.Threads														//PridaDor_v4_6_0\PridaDor\Serv
       // Reset before the new thread starts, so a CancelAsync from the previous run cannot stop
       // this one.
       _cancellationPending = false;
-      _backgroundThread    = new Thread(startDelegate) {CurrentCulture = Thread.CurrentThread.CurrentCulture, CurrentUICulture = Thread.CurrentThread.CurrentCulture, IsBackground = true};
+      _backgroundThread    = new Thread(startDelegate) {CurrentCulture = Thread.CurrentThread.CurrentCulture, CurrentUICulture = Thread.CurrentThread.CurrentUICulture, IsBackground = true};
 			// The apartment state must be set before Start; it cannot be changed once the thread
 			// runs.
 			_backgroundThread.SetApartmentState(_apartmentState);

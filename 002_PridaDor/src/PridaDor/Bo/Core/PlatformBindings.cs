@@ -108,17 +108,16 @@ namespace PridaDor.Bo.Core
 
         public override int GetHashCode()
         {
-            // Version is of type int?, so the combined value is nullable as well.
-            int? hash;
+            // Only what Equals compares is hashed: the platform type and each binding code.
+            int hash;
             unchecked
             {
-                // If Version is null, the whole xor becomes null, and GetValueOrDefault turns it
-                // into 0. For example, platform type 0 with a null Version hashes to 0 ^ the
-                // binding-codes part.
-                hash = ((40097 ^ (int)this.PlatformType) * 397) ^ Version;
-                // A null BindingCodes array contributes 0. The unchecked block lets the
+                hash = (40097 ^ (int)this.PlatformType) * 397;
+                // A null BindingCodes array contributes nothing. The unchecked block lets the
                 // multiplications by 397 wrap instead of throwing.
-                return hash.GetValueOrDefault() * 397 ^ (this.BindingCodes != null ? this.BindingCodes.GetHashCode() : 0);
+                foreach (var code in this.BindingCodes ?? new BindingCode[0])
+                    hash = hash * 397 ^ (code != null ? code.GetHashCode() : 0);
+                return hash;
             }
         }
 

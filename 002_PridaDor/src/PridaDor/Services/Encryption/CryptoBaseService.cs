@@ -22,9 +22,10 @@ namespace PridaDor.Services.Encryption
 
         protected byte[] Transform(byte[] input, ICryptoTransform cryptoTransform)
         {
+            using (cryptoTransform)
             using (var memoryStream = new MemoryStream())
+            using (var cryptoStream = new CryptoStream(memoryStream, cryptoTransform, CryptoStreamMode.Write))
             {
-                var cryptoStream = new CryptoStream(memoryStream, cryptoTransform, CryptoStreamMode.Write);
                 cryptoStream.Write(input, 0, input.Length);
                 cryptoStream.FlushFinalBlock();
                 memoryStream.Position = 0;

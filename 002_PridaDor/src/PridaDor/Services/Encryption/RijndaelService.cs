@@ -49,7 +49,7 @@ namespace PridaDor.Services.Encryption
 
         public string Encrypt(string text)
         {
-            var textBytes = Encoding.Default.GetBytes(text);
+            var textBytes = Encoding.UTF8.GetBytes(text);
             var encryptedBytes = Transform(textBytes, _rijndaelManaged.CreateEncryptor(Key.Key, Key.Vector));
             return Convert.ToBase64String(encryptedBytes);
         }
@@ -58,7 +58,7 @@ namespace PridaDor.Services.Encryption
         {
             byte[] textBytes = Convert.FromBase64String(text);
             var decryptedBytes = Transform(textBytes, _rijndaelManaged.CreateDecryptor(Key.Key, Key.Vector));
-            return Encoding.Default.GetString(decryptedBytes);
+            return Encoding.UTF8.GetString(decryptedBytes);
         }
     }
 }

@@ -15,9 +15,11 @@ namespace PridaDor.Services.Encryption
 
         private static RsaKey CreateRsaKey(int keySize)
         {
-            var rsaProvider = new RSACryptoServiceProvider(keySize);
-            RSAParameters rsaParameters = rsaProvider.ExportParameters(true);
-            return CreateRsaKeyFromParameters(rsaParameters);
+            using (var rsaProvider = new RSACryptoServiceProvider(keySize))
+            {
+                RSAParameters rsaParameters = rsaProvider.ExportParameters(true);
+                return CreateRsaKeyFromParameters(rsaParameters);
+            }
         }
 
         public static RsaKey CreateRsaKey()

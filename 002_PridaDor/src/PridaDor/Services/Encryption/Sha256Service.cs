@@ -21,11 +21,7 @@ namespace PridaDor.Services.Encryption
         {
             using(var fileStream = File.Open(filePathName, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
-                var fileSize = (int)fileStream.Length;
-                var inputBytes = new byte[fileSize];
-                fileStream.Read(inputBytes, 0, fileSize);
-                fileStream.Seek(0, SeekOrigin.Begin);
-                return ComputeHash(inputBytes);
+                return Sha256Managed.ComputeHash(fileStream);
             }
         }
     }
