@@ -107,10 +107,10 @@ public class WindowsClientTests : IDisposable
             Assert.True(RegistryHelper.DeleteRegistryValue(Registry.CurrentUser, string.Empty, string.Empty));
             Assert.False(LaunchTracker.ShouldRun(version, 3));
 
-            Assert.True(LocaRegistrationNotifyByDaysService.IsNotificationRequired(version, 1));
-            LocaRegistrationNotifyByDaysService.SaveNotificationDateInRegistry(version);
-            Assert.False(LocaRegistrationNotifyByDaysService.IsNotificationRequired(version, 1));
-            Assert.True(LocaRegistrationNotifyByDaysService.IsNotificationRequired(version, 0));
+            Assert.True(LocalRegistrationNotifyByDaysService.IsNotificationRequired(version, 1));
+            LocalRegistrationNotifyByDaysService.SaveNotificationDateInRegistry(version);
+            Assert.False(LocalRegistrationNotifyByDaysService.IsNotificationRequired(version, 1));
+            Assert.True(LocalRegistrationNotifyByDaysService.IsNotificationRequired(version, 0));
         }
         finally
         {

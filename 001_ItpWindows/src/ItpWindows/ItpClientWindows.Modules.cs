@@ -21,7 +21,7 @@ namespace ItpWindows {
         /// </summary>
         private void DeleteUntrustedZoneInformation() {
             foreach (var file in Directory.GetFiles(WorkingFolder)) {
-                NativeVolumeApi.DeleteFile(file + ":Zone.Identifier");
+                Kernel32Native.DeleteFile(file + ":Zone.Identifier");
             }
         }
     }

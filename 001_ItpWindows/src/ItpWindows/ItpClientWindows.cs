@@ -63,11 +63,11 @@ namespace ItpWindows {
         }
 
         protected override void SaveRegistrationNotificationDateInRegistry(Guid projectVersion) {
-            LocaRegistrationNotifyByDaysService.SaveNotificationDateInRegistry(projectVersion);
+            LocalRegistrationNotifyByDaysService.SaveNotificationDateInRegistry(projectVersion);
         }
 
         protected override bool IsRegistrationNotificationByDaysRequired(Guid projectVersionId, int dayInterval) {
-            return LocaRegistrationNotifyByDaysService.IsNotificationRequired(projectVersionId, dayInterval);
+            return LocalRegistrationNotifyByDaysService.IsNotificationRequired(projectVersionId, dayInterval);
         }
 
         /// <summary>
@@ -77,13 +77,13 @@ namespace ItpWindows {
         /// only if every checked file exists.
         /// </summary>
         public void CheckSupportModules() {
-            var invalidModules = GetSupportModules();
+            var modules = GetSupportModules();
             var errorBuilder = new StringBuilder();
 
-            foreach (var invalidModule in invalidModules) {
-                if (invalidModule.Filename.IndexOf(Strings.Decode(-1776056963), StringComparison.InvariantCultureIgnoreCase) <= 0) {
-                    if (!File.Exists(Path.Combine(WorkingFolder, invalidModule.Filename))) {
-                        errorBuilder.AppendLine(invalidModule.Filename);
+            foreach (var module in modules) {
+                if (module.Filename.IndexOf(Strings.Decode(-1776056963), StringComparison.InvariantCultureIgnoreCase) <= 0) {
+                    if (!File.Exists(Path.Combine(WorkingFolder, module.Filename))) {
+                        errorBuilder.AppendLine(module.Filename);
                     }
                 }
             }
@@ -94,11 +94,11 @@ namespace ItpWindows {
                 Environment.Exit(0);
             }
 
-            foreach (var module in invalidModules) {
+            foreach (var module in modules) {
                 // A Crc of 0 turns off the integrity check for that module. The stored value is
                 // compared with Crc16 of the file's SHA-256 digest, not of the raw bytes.
                 if (module.Crc != 0) {
-                    var actualCrc = Crc16.Calculate(LoadFile(Path.Combine(WorkingFolder, module.Filename)));
+                    var actualCrc = Crc16.Calculate(ComputeFileHash(Path.Combine(WorkingFolder, module.Filename)));
                     if (module.Crc != actualCrc) {
                         errorBuilder.AppendLine(module.Filename);
                     }
@@ -113,7 +113,7 @@ namespace ItpWindows {
         /// <summary>
         /// Returns the 32-byte SHA-256 digest of the file, or null when the file does not exist.
         /// </summary>
-        private static byte[] LoadFile(string filename) {
+        private static byte[] ComputeFileHash(string filename) {
             if (!File.Exists(filename))
                 return null;
 
@@ -185,7 +185,7 @@ namespace ItpWindows {
 
             // -1 attaches to the parent process console, so Console output reaches the shell that
             // launched the program.
-            NativeVolumeApi.AttachConsole(-1);
+            Kernel32Native.AttachConsole(-1);
 
             // Switches are tried in this order, and only the first match is handled.
             if (commandLineArgumentsParser.IsActivateSwitch()) {

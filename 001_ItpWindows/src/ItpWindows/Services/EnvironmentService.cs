@@ -10,7 +10,7 @@ namespace ItpWindows.Services {
         /// non-null signature field. For example, model "VirtualBox" matches the third entry, but
         /// "VirtualBox 7" does not.
         /// </summary>
-        private readonly List<VirtualMachineSignature> _blackListBlackListInfos = new() {
+        private readonly List<VirtualMachineSignature> _virtualMachineSignatures = new() {
             new VirtualMachineSignature("manufacturer", "microsoft corporation"),
             new VirtualMachineSignature("manufacturer", null),
             new VirtualMachineSignature(null, "virtualbox")
@@ -25,8 +25,8 @@ namespace ItpWindows.Services {
             try {
                 using ( var moc = searcher.Get() ) {
                     foreach ( var managementBaseObject in moc ) {
-                        var res = managementBaseObject;
-                        if ( CheckManagementInfo(res["Manufacturer"], res["Model"]) ) {
+                        if ( CheckManagementInfo(managementBaseObject["Manufacturer"], managementBaseObject["Model"]) ) {
+
                             return true;
                         }
                     }
@@ -43,9 +43,9 @@ namespace ItpWindows.Services {
             var manufacturerLowerCase = manufacturer != null ? manufacturer.ToString().ToLower() : string.Empty;
             var modelLowerCase = model != null ? model.ToString().ToLower() : string.Empty;
 
-            foreach ( var blackInfo in _blackListBlackListInfos ) {
-                if ( ( blackInfo.Manufacturer == null || ( blackInfo.Manufacturer != null && blackInfo.Manufacturer.Contains(manufacturerLowerCase) ) ) &&
-                     ( blackInfo.Model == null || ( blackInfo.Model != null && blackInfo.Model.Contains(modelLowerCase) ) ) ) {
+            foreach ( var signature in _virtualMachineSignatures ) {
+                if ( ( signature.Manufacturer == null || ( signature.Manufacturer != null && signature.Manufacturer.Contains(manufacturerLowerCase) ) ) &&
+                     ( signature.Model == null || ( signature.Model != null && signature.Model.Contains(modelLowerCase) ) ) ) {
                     return true;
                 }
             }

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// kernel32 calls. Where an entry point is not available the call does nothing and gives false.
 /// </summary>
-internal static class NativeVolumeApi
+internal static class Kernel32Native
 {
     [DllImport("kernel32.dll", EntryPoint = "AttachConsole", SetLastError = true)]
     private static extern bool AttachConsoleNative(int processId);

@@ -5,7 +5,7 @@ using PridaDor.Services.Local;
 using Microsoft.Win32;
 
 namespace ItpWindows.Services.Local {
-    public static class LocaRegistrationNotifyByDaysService {
+    public static class LocalRegistrationNotifyByDaysService {
         /// <summary>
         /// Keeps one value per project version and working-folder hash, so installs in different
         /// folders keep separate dates. Guid "D" format gives the hyphenated 36-character form.
