@@ -26,7 +26,7 @@ internal sealed class DelayedMessageThread : PridaDor.Services.Threads.BaseThrea
             }
             finally
             {
-                ((System.IDisposable) form).Dispose();
+                form.Dispose();
             }
         }
         // The process always exits once the delay has passed, whether or not a message was shown.

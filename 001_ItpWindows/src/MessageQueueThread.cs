@@ -10,58 +10,34 @@ internal sealed class MessageQueueThread : PridaDor.Services.Threads.BaseThread
     {
         // Every access to the list locks it, because producers may enqueue while this thread
         // drains it.
-        System.Collections.Generic.List<string> sync = messages;
-        System.Threading.Monitor.Enter(sync);
-        try
+        lock (messages)
         {
             messages.Add(message);
-        }
-        finally
-        {
-            System.Threading.Monitor.Exit(sync);
         }
     }
     public void EnqueueRange(string[] items)
     {
-        System.Collections.Generic.List<string> sync = messages;
-        System.Threading.Monitor.Enter(sync);
-        try
+        lock (messages)
         {
             messages.AddRange(items);
-        }
-        finally
-        {
-            System.Threading.Monitor.Exit(sync);
         }
     }
     private bool IsEmpty()
     {
-        System.Collections.Generic.List<string> sync = messages;
-        System.Threading.Monitor.Enter(sync);
-        try
+        lock (messages)
         {
             return messages.Count == 0;
-        }
-        finally
-        {
-            System.Threading.Monitor.Exit(sync);
         }
     }
     private string Dequeue()
     {
-        System.Collections.Generic.List<string> sync = messages;
-        System.Threading.Monitor.Enter(sync);
-        try
+        lock (messages)
         {
             // Caller must know the list is non-empty; only this thread removes items, so the
             // earlier check holds.
             var message = messages[0];
             messages.RemoveAt(0);
             return message;
-        }
-        finally
-        {
-            System.Threading.Monitor.Exit(sync);
         }
     }
     /// <summary>
@@ -79,7 +55,7 @@ internal sealed class MessageQueueThread : PridaDor.Services.Threads.BaseThread
             }
             finally
             {
-                ((System.IDisposable) form).Dispose();
+                form.Dispose();
             }
         }
     }

@@ -16,7 +16,7 @@ internal sealed partial class PopupForm : Form
 {
 	#region Fields
 
-	private readonly PopupSession desktop;
+	private readonly PopupSession session;
 	private readonly ItpClient itpClient;
 	private readonly PopupLauncher formsHelper;
 
@@ -31,9 +31,9 @@ internal sealed partial class PopupForm : Form
 
 	#region Ctors
 
-	public PopupForm(ItpClient itpClient, PopupSession desktop, PopupType popupType)
+	public PopupForm(ItpClient itpClient, PopupSession session, PopupType popupType)
 	{
-		this.desktop = desktop;
+		this.session = session;
 		this.popupType = popupType;
 		this.itpClient = itpClient;
 
@@ -99,10 +99,10 @@ internal sealed partial class PopupForm : Form
 		// later DocumentCompleted handlers all read the current popup type.
 		this.popupType = popupType;
 
-		WindowSize windowSize = desktop.GetWindowSize(this.popupType);
+		WindowSize windowSize = session.GetWindowSize(this.popupType);
 		ClientSize = new Size(windowSize.Width, windowSize.Height);
 
-		string htmlPage = desktop.GetPopupFilePath(this.popupType);
+		string htmlPage = session.GetPopupFilePath(this.popupType);
 		HtmlBrowser.Navigate(htmlPage);
 
 		UpdateFormTitle();
@@ -176,14 +176,14 @@ internal sealed partial class PopupForm : Form
 
 	private bool SaveActivationCertificate(ItpClient itpClient, WebBrowser webbrowser)
 	{
-		string outputCerificatePath;
+		string outputCertificatePath;
 		// Cancelling the dialog still returns true, so the itp: link is treated as handled and no
 		// event message box appears.
-		if (!GetSaveFileName(CertificateKind.Activation, out outputCerificatePath)) { return true; };
+		if (!GetSaveFileName(CertificateKind.Activation, out outputCertificatePath)) { return true; };
 
 		try
 		{
-			ActivationResponse activationResponse = itpClient.CreateActivationRequestCertificate(outputCerificatePath);
+			ActivationResponse activationResponse = itpClient.CreateActivationRequestCertificate(outputCertificatePath);
 			if (activationResponse.ResponseCode != ClientActivationResponseCode.Ok)
 			{
 				formsHelper.ShowPopupWithoutClose(activationResponse.ToString());
@@ -201,8 +201,8 @@ internal sealed partial class PopupForm : Form
 
 	private bool SaveRegistrationCertificate(ItpClient itpClient, WebBrowser webbrowser)
 	{
-		string outputCerificatePath;
-		if (!GetSaveFileName(CertificateKind.Registration, out outputCerificatePath)) { return true; };
+		string outputCertificatePath;
+		if (!GetSaveFileName(CertificateKind.Registration, out outputCertificatePath)) { return true; };
 
 		HtmlElement licenseCodeElement = webbrowser.Document.GetElementById("gift");
 		string licenseCode = string.Empty;
@@ -210,7 +210,7 @@ internal sealed partial class PopupForm : Form
 
 		try
 		{
-			RegistrationResponse registrationResponse = itpClient.CreateRegistrationRequestCertificate(outputCerificatePath, licenseCode);
+			RegistrationResponse registrationResponse = itpClient.CreateRegistrationRequestCertificate(outputCertificatePath, licenseCode);
 			if (registrationResponse.ResponseCode != ClientRegistrationResponseCode.Ok)
 			{
 				formsHelper.ShowPopupWithoutClose(registrationResponse.Message);
@@ -228,8 +228,8 @@ internal sealed partial class PopupForm : Form
 
 	private bool SaveRenewalCertificate(ItpClient itpClient, WebBrowser webbrowser)
 	{
-		string outputCerificatePath;
-		if (!GetSaveFileName(CertificateKind.Renewal, out outputCerificatePath)) { return true; };
+		string outputCertificatePath;
+		if (!GetSaveFileName(CertificateKind.Renewal, out outputCertificatePath)) { return true; };
 
 		HtmlElement licenseCodeElement = webbrowser.Document.GetElementById("gift");
 		string licenseCode = string.Empty;
@@ -241,7 +241,7 @@ internal sealed partial class PopupForm : Form
 
 		try
 		{
-			RenewLicenseResponse renewLicenseResponse = itpClient.CreateRenewalRequestCertificate(outputCerificatePath, renewalCode, licenseCode);
+			RenewLicenseResponse renewLicenseResponse = itpClient.CreateRenewalRequestCertificate(outputCertificatePath, renewalCode, licenseCode);
 			if (renewLicenseResponse.ResponseCode != ClientRenewalResponseCode.Ok)
 			{
 				formsHelper.ShowPopupWithoutClose(renewLicenseResponse.Message);
@@ -296,7 +296,7 @@ internal sealed partial class PopupForm : Form
 			// When activation could not be done, the form switches to an email page only if that page's file
 			// exists. Otherwise it stays on the current page without any message.
 			PopupType popupTypeToShow = (itpClient.IsTrialEnabled() ? PopupType.TrialActivationByEmail : PopupType.RetailRegistrationByEmail);
-			if (desktop.PopupFileExists(popupTypeToShow))
+			if (session.PopupFileExists(popupTypeToShow))
 			{
 				BrowseToPage(popupTypeToShow);
 			}
@@ -387,7 +387,7 @@ internal sealed partial class PopupForm : Form
 		if (registrationResponse.ResponseCode == ClientRegistrationResponseCode.ActivationNotFound)
 		{
 			PopupType popupTypeToShow = (itpClient.IsTrialEnabled() ? PopupType.TrialRegistrationDirectly : PopupType.RetailRegistrationDirectly);
-			if (desktop.PopupFileExists(popupTypeToShow))
+			if (session.PopupFileExists(popupTypeToShow))
 			{
 				BrowseToPage(popupTypeToShow);
 			}
@@ -467,7 +467,7 @@ internal sealed partial class PopupForm : Form
 		// page exists.
 		if (renewLicenseResponse.ResponseCode == ClientRenewalResponseCode.CannotRenew)
 		{
-			if (desktop.PopupFileExists(PopupType.LicenseRenewalByEmail))
+			if (session.PopupFileExists(PopupType.LicenseRenewalByEmail))
 			{
 				BrowseToPage(PopupType.LicenseRenewalByEmail);
 			}
@@ -512,7 +512,7 @@ internal sealed partial class PopupForm : Form
 		return true;
 	}
 
-	private bool openProxySettingsClicked()
+	private bool OpenProxySettings()
 	{
 		using (FormProxySettings changeProxyForm = new FormProxySettings(itpClient.GetProxySettings()))
 		{
@@ -687,7 +687,7 @@ internal sealed partial class PopupForm : Form
 				return SubscribeForNews(webbrowser);
 
 			case EventId.ID_OPEN_PROXY_SETTINGS:
-				return openProxySettingsClicked();
+				return OpenProxySettings();
 
 			case EventId.ID_CONFIRM_PRIVACY:
 				return ConfirmPrivacy(webbrowser);
@@ -770,7 +770,7 @@ internal sealed partial class PopupForm : Form
 
 	private void ChangeLanguage(string id)
 	{
-		desktop.SetLanguage(id);
+		session.SetLanguage(id);
 		BrowseToPage();
 	}
 
@@ -842,9 +842,9 @@ internal sealed partial class PopupForm : Form
 		}
 	}
 
-	private bool CheckInnerHtmlForReplacement(string innerHtml, out Placeholder res)
+	private bool CheckInnerHtmlForReplacement(string innerHtml, out Placeholder placeholder)
 	{
-		res = null;
+		placeholder = null;
 
 		if (string.IsNullOrEmpty(innerHtml)) { return false; }
 
@@ -865,7 +865,7 @@ internal sealed partial class PopupForm : Form
 			{
 				// The position in ImageSourceItems is cast to PlaceholderKind. The array order
 				// must match the enum order: project name first, then product name.
-				res = new Placeholder((PlaceholderKind)i, imgSource);
+				placeholder = new Placeholder((PlaceholderKind)i, imgSource);
 				return true;
 			}
 		}
@@ -893,22 +893,22 @@ internal sealed partial class PopupForm : Form
 
 		if (string.IsNullOrEmpty(innerHtml)) { return false; }
 
-		Placeholder checkInnerHtmlResult;
-		if (CheckInnerHtmlForReplacement(innerHtml, out checkInnerHtmlResult))
+		Placeholder placeholder;
+		if (CheckInnerHtmlForReplacement(innerHtml, out placeholder))
 		{
-			string replacement = GetItpsCoreIco(checkInnerHtmlResult.ImageId);
+			string replacement = GetPlaceholderText(placeholder.ImageId);
 			// Replace substitutes every occurrence of the matched text in the inner HTML, not only
 			// the attribute value.
-			newInnerHtml = innerHtml.Replace(checkInnerHtmlResult.ImageSource, replacement);
+			newInnerHtml = innerHtml.Replace(placeholder.ImageSource, replacement);
 			return true;
 		}
 
 		return false;
 	}
 
-	private string GetItpsCoreIco(PlaceholderKind imgTag)
+	private string GetPlaceholderText(PlaceholderKind placeholderKind)
 	{
-		switch (imgTag)
+		switch (placeholderKind)
 		{
 			case PlaceholderKind.ProjectName:
 				return itpClient.GetProjectName();

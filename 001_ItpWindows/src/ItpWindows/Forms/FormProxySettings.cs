@@ -13,8 +13,8 @@ namespace ItpWindows.Forms {
     public class FormProxySettings : Form {
         private ProxySettings _proxy;
         private IContainer components;
-        private RadioButton _radioSocks5;
-        private RadioButton _radioHttp;
+        private RadioButton _radioCustom;
+        private RadioButton _radioNoProxy;
         private Label _labelType;
         private ComboBox _comboBoxType;
         private Label _labelHost;
@@ -29,7 +29,7 @@ namespace ItpWindows.Forms {
         private TextBox _textBoxPassword;
         private Button _buttonOk;
         private Button _buttonCancel;
-        private RadioButton _radioSocks4;
+        private RadioButton _radioIeProxy;
 
         public FormProxySettings(ProxySettings proxy) {
             InitializeComponent();
@@ -57,13 +57,13 @@ namespace ItpWindows.Forms {
         private void LoadFormValues() {
             switch ( Proxy.ProxyType ) {
                 case ProxyType.IeProxy:
-                    _radioSocks4.Checked = true;
+                    _radioIeProxy.Checked = true;
                     break;
                 case ProxyType.NoProxy:
-                    _radioHttp.Checked = true;
+                    _radioNoProxy.Checked = true;
                     break;
                 case ProxyType.Custom:
-                    _radioSocks5.Checked = true;
+                    _radioCustom.Checked = true;
                     break;
             }
 
@@ -72,8 +72,8 @@ namespace ItpWindows.Forms {
         }
 
         /// <summary>
-        /// Socks4 fills host and port from the detected proxy, Http clears everything and suggests
-        /// port 8080, and Socks5 restores the saved values. Setting _numericPort.Value outside
+        /// IeProxy fills host and port from the detected proxy, NoProxy clears everything and suggests
+        /// port 8080, and Custom restores the saved values. Setting _numericPort.Value outside
         /// Minimum..Maximum throws; Maximum is 65535, the highest port.
         /// </summary>
         private void LoadFormFieldValues(ProxyType proxyType) {
@@ -128,14 +128,14 @@ namespace ItpWindows.Forms {
         }
 
         /// <summary>
-        /// Falls back to Http when no radio is checked.
+        /// Falls back to NoProxy when no radio is checked.
         /// </summary>
         private ProxyType GetProxyType() {
-            if ( _radioHttp.Checked )
+            if ( _radioNoProxy.Checked )
                 return ProxyType.NoProxy;
-            if ( _radioSocks5.Checked )
+            if ( _radioCustom.Checked )
                 return ProxyType.Custom;
-            if ( _radioSocks4.Checked )
+            if ( _radioIeProxy.Checked )
                 return ProxyType.IeProxy;
             return ProxyType.NoProxy;
         }
@@ -145,21 +145,21 @@ namespace ItpWindows.Forms {
         }
 
         private void _checkUseAuthentication_CheckedChanged(object sender, EventArgs e) {
-            // Credentials are editable only when SOCKS5 is selected and authentication is ticked.
-            var applyAuthentication = _checkUseAuthentication.Checked && _radioSocks5.Checked;
+            // Credentials are editable only when Custom is selected and authentication is ticked.
+            var applyAuthentication = _checkUseAuthentication.Checked && _radioCustom.Checked;
             EnableUserNamePasswordControls(applyAuthentication);
         }
 
-        private void _radioSocks5_CheckedChanged(object sender, EventArgs e) {
+        private void _radioCustom_CheckedChanged(object sender, EventArgs e) {
             LoadFormFieldValues(ProxyType.Custom);
-            // Every radio handler passes _radioSocks5.Checked. Host, port and authentication are
-            // therefore editable only for SOCKS5, and the other types show their values read-only.
-            EnableFormProxyType(_radioSocks5.Checked);
+            // Every radio handler passes _radioCustom.Checked. Host, port and authentication are
+            // therefore editable only for Custom, and the other types show their values read-only.
+            EnableFormProxyType(_radioCustom.Checked);
         }
 
-        private void _radioHttp_CheckedChanged(object sender, EventArgs e) {
+        private void _radioNoProxy_CheckedChanged(object sender, EventArgs e) {
             LoadFormFieldValues(ProxyType.NoProxy);
-            EnableFormProxyType(_radioSocks5.Checked);
+            EnableFormProxyType(_radioCustom.Checked);
         }
 
         private void EnableFormProxyType(bool enabled) {
@@ -189,9 +189,9 @@ namespace ItpWindows.Forms {
             _textBoxPassword.Enabled = enabled;
         }
 
-        private void _radioSocks4_CheckedChanged(object sender, EventArgs e) {
+        private void _radioIeProxy_CheckedChanged(object sender, EventArgs e) {
             LoadFormFieldValues(ProxyType.IeProxy);
-            EnableFormProxyType(_radioSocks5.Checked);
+            EnableFormProxyType(_radioCustom.Checked);
         }
 
         protected override void Dispose(bool disposing) {
@@ -203,8 +203,8 @@ namespace ItpWindows.Forms {
 
         private void InitializeComponent() {
             var resources = new ComponentResourceManager(typeof(FormProxySettings));
-            _radioSocks5 = new RadioButton();
-            _radioHttp = new RadioButton();
+            _radioCustom = new RadioButton();
+            _radioNoProxy = new RadioButton();
             _labelType = new Label();
             _comboBoxType = new ComboBox();
             _labelHost = new Label();
@@ -219,21 +219,21 @@ namespace ItpWindows.Forms {
             _textBoxPassword = new TextBox();
             _buttonOk = new Button();
             _buttonCancel = new Button();
-            _radioSocks4 = new RadioButton();
+            _radioIeProxy = new RadioButton();
             ( ( ISupportInitialize ) _numericPort ).BeginInit();
             SuspendLayout();
 
-            resources.ApplyResources(_radioSocks5, Strings.Decode(-1776057307));
-            _radioSocks5.Name = Strings.Decode(-1776057307);
-            _radioSocks5.TabStop = true;
-            _radioSocks5.UseVisualStyleBackColor = true;
-            _radioSocks5.CheckedChanged += _radioSocks5_CheckedChanged;
+            resources.ApplyResources(_radioCustom, Strings.Decode(-1776057307));
+            _radioCustom.Name = Strings.Decode(-1776057307);
+            _radioCustom.TabStop = true;
+            _radioCustom.UseVisualStyleBackColor = true;
+            _radioCustom.CheckedChanged += _radioCustom_CheckedChanged;
 
-            resources.ApplyResources(_radioHttp, Strings.Decode(-1776057268));
-            _radioHttp.Name = Strings.Decode(-1776057268);
-            _radioHttp.TabStop = true;
-            _radioHttp.UseVisualStyleBackColor = true;
-            _radioHttp.CheckedChanged += _radioHttp_CheckedChanged;
+            resources.ApplyResources(_radioNoProxy, Strings.Decode(-1776057268));
+            _radioNoProxy.Name = Strings.Decode(-1776057268);
+            _radioNoProxy.TabStop = true;
+            _radioNoProxy.UseVisualStyleBackColor = true;
+            _radioNoProxy.CheckedChanged += _radioNoProxy_CheckedChanged;
 
             resources.ApplyResources(_labelType, Strings.Decode(-1776057252));
             _labelType.Name = Strings.Decode(-1776057252);
@@ -289,11 +289,11 @@ namespace ItpWindows.Forms {
             _buttonCancel.UseVisualStyleBackColor = true;
             _buttonCancel.Click += _buttonCancel_Click;
 
-            resources.ApplyResources(_radioSocks4, Strings.Decode(-1776057030));
-            _radioSocks4.Name = Strings.Decode(-1776057030);
-            _radioSocks4.TabStop = true;
-            _radioSocks4.UseVisualStyleBackColor = true;
-            _radioSocks4.CheckedChanged += _radioSocks4_CheckedChanged;
+            resources.ApplyResources(_radioIeProxy, Strings.Decode(-1776057030));
+            _radioIeProxy.Name = Strings.Decode(-1776057030);
+            _radioIeProxy.TabStop = true;
+            _radioIeProxy.UseVisualStyleBackColor = true;
+            _radioIeProxy.CheckedChanged += _radioIeProxy_CheckedChanged;
 
             AcceptButton = _buttonOk;
             AutoScaleMode = AutoScaleMode.None;
@@ -313,9 +313,9 @@ namespace ItpWindows.Forms {
             Controls.Add(_labelUsername);
             Controls.Add(_labelHost);
             Controls.Add(_labelType);
-            Controls.Add(_radioSocks4);
-            Controls.Add(_radioHttp);
-            Controls.Add(_radioSocks5);
+            Controls.Add(_radioIeProxy);
+            Controls.Add(_radioNoProxy);
+            Controls.Add(_radioCustom);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             Name = Strings.Decode(-1776057003);
