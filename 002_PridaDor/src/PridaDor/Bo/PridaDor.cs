@@ -11,7 +11,7 @@ using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-namespace PridaDor.Bo																			//PridaDor_v4_6_0\PridaDor\Bo\MessageType.cs
+namespace PridaDor.Bo
 {
 	/// <summary>
 	/// Requests and responses alternate, so each response directly follows its request.
@@ -38,7 +38,6 @@ namespace PridaDor.Bo																			//PridaDor_v4_6_0\PridaDor\Bo\MessageTyp
 		UnbindManyHardwareResponse
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\PlatformType.cs
 namespace PridaDor.Bo
 {
 	[Serializable]
@@ -55,7 +54,6 @@ namespace PridaDor.Bo
 		Watch		     = 8
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\ProjectStatus.cs
 namespace PridaDor.Bo
 {
 	/// <summary>
@@ -71,7 +69,6 @@ namespace PridaDor.Bo
 		ToDestroy   = 5
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\ProtectionScheme.cs
 namespace PridaDor.Bo
 {
 	public enum ProtectionScheme
@@ -82,7 +79,6 @@ namespace PridaDor.Bo
 		NonProgrammableProtectionArmorite = 3
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\RequestType.cs
 namespace PridaDor.Bo
 {
 	public enum RequestType
@@ -99,7 +95,7 @@ namespace PridaDor.Bo
 		All
 	}
 }
-namespace PridaDor.Bo.Core																	//PridaDor_v4_6_0\PridaDor\Bo\Core\ActivationResponseCode.cs
+namespace PridaDor.Bo.Core
 {
 	/// <summary>
 	/// The values are implicit, so inserting a member in the middle renumbers all later codes.
@@ -114,7 +110,6 @@ namespace PridaDor.Bo.Core																	//PridaDor_v4_6_0\PridaDor\Bo\Core\Ac
 		TrialIsExpired
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\Core\CheckUpdatesResponseCode.cs
 namespace PridaDor.Bo.Core
 {
 	public enum CheckUpdatesResponseCode
@@ -125,7 +120,6 @@ namespace PridaDor.Bo.Core
 		NotAvailableInSubscription
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\Core\LicenseExpirationType.cs
 namespace PridaDor.Bo.Core
 {
 	public enum LicenseExpirationType
@@ -136,7 +130,6 @@ namespace PridaDor.Bo.Core
 		ExpiresOnDate
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\Core\LicenseValidationResponseCode.cs
 namespace PridaDor.Bo.Core
 {
 	public enum LicenseValidationResponseCode
@@ -151,7 +144,6 @@ namespace PridaDor.Bo.Core
 		HardwareIsNotAssigned
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\Core\RegistrationResponseCode.cs
 namespace PridaDor.Bo.Core
 {
 	public enum RegistrationResponseCode
@@ -170,7 +162,6 @@ namespace PridaDor.Bo.Core
 		ComputersLimitUnbindAllowed
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\Core\RemoteServicesResponseCode.cs
 namespace PridaDor.Bo.Core
 {
 	public enum RemoteServicesResponseCode
@@ -178,7 +169,6 @@ namespace PridaDor.Bo.Core
 		Ok
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\Core\RenewalResponseCode.cs
 namespace PridaDor.Bo.Core
 {
 	public enum RenewalResponseCode
@@ -199,7 +189,6 @@ namespace PridaDor.Bo.Core
 		WrongLicenseCode
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\Core\SubscribeForNewsResponseCode.cs
 namespace PridaDor.Bo.Core
 {
 	public enum SubscribeForNewsResponseCode
@@ -210,7 +199,6 @@ namespace PridaDor.Bo.Core
 		AlreadySubscribed
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\Core\UnbindHardwareResponseCode.cs
 namespace PridaDor.Bo.Core
 {
 	public enum UnbindHardwareResponseCode
@@ -220,7 +208,7 @@ namespace PridaDor.Bo.Core
 		HardwareNotFound
 	}
 }
-namespace PridaDor.Bo.PluginsXml																//PridaDor_v4_6_0\PridaDor\Bo\PluginsXml\PopupCloseBehavior.cs
+namespace PridaDor.Bo.PluginsXml
 {
 	public enum PopupCloseBehavior
 	{
@@ -228,7 +216,6 @@ namespace PridaDor.Bo.PluginsXml																//PridaDor_v4_6_0\PridaDor\Bo\Pl
 		CloseSoftware
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\PluginsXml\PopupSupportType.cs
 namespace PridaDor.Bo.PluginsXml
 {
 	public enum PopupSupportType
@@ -237,7 +224,6 @@ namespace PridaDor.Bo.PluginsXml
 		WebPage
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\PluginsXml\ShowActivationPopupType.cs
 namespace PridaDor.Bo.PluginsXml
 {
 	public enum ShowActivationPopupType
@@ -247,7 +233,6 @@ namespace PridaDor.Bo.PluginsXml
 		NextTime
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Bo\PluginsXml\ShowRegistrationPopupType.cs
 namespace PridaDor.Bo.PluginsXml
 {
 	public enum ShowRegistrationPopupType
@@ -258,7 +243,7 @@ namespace PridaDor.Bo.PluginsXml
 		ShowWhenTrialIsFinished
 	}
 }
-namespace PridaDor.Constants																	//PridaDor_v4_6_0\PridaDor\Constants\ClientActivationResponseCode.cs
+namespace PridaDor.Constants
 {
 	/// <summary>
 	/// The first six values repeat ActivationResponseCode in the same order; the rest are outcomes
@@ -279,7 +264,6 @@ namespace PridaDor.Constants																	//PridaDor_v4_6_0\PridaDor\Constant
 		CannotCreateCertificate
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Constants\ClientCheckUpdatesResponseCode.cs
 namespace PridaDor.Constants
 {
 	/// <summary>
@@ -295,7 +279,6 @@ namespace PridaDor.Constants
 		CannotCheck
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Constants\ClientDeactivateSoftwareResponseCode.cs
 namespace PridaDor.Constants
 {
 	public enum ClientDeactivateSoftwareResponseCode
@@ -305,7 +288,6 @@ namespace PridaDor.Constants
 		CannotDeactivate
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Constants\ClientDeregisterSoftwareResponseCode.cs
 namespace PridaDor.Constants
 {
 	public enum ClientDeregisterSoftwareResponseCode
@@ -317,7 +299,6 @@ namespace PridaDor.Constants
 		CannotDeregister
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Constants\ClientLicenseValidationResponseCode.cs
 namespace PridaDor.Constants
 {
 	/// <summary>
@@ -338,7 +319,6 @@ namespace PridaDor.Constants
 		FeatureIsDisabled
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Constants\ClientRegistrationResponseCode.cs
 namespace PridaDor.Constants
 {
 	/// <summary>
@@ -365,7 +345,6 @@ namespace PridaDor.Constants
 		ActivationNotFound
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Constants\ClientRenewalResponseCode.cs
 namespace PridaDor.Constants
 {
 	/// <summary>
@@ -391,7 +370,6 @@ namespace PridaDor.Constants
 		CannotCreateCertificate
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Constants\ClientSubscribeForNewsResponseCode.cs
 namespace PridaDor.Constants
 {
 	/// <summary>
@@ -406,7 +384,6 @@ namespace PridaDor.Constants
 		CannotSubscribe
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Constants\Dimension.cs
 namespace PridaDor.Constants
 {
 	public enum Dimension
@@ -418,7 +395,6 @@ namespace PridaDor.Constants
 		Months
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Constants\PopupType.cs
 namespace PridaDor.Constants
 {
 	public enum PopupType
@@ -434,7 +410,6 @@ namespace PridaDor.Constants
 		All
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Constants\ProxyType.cs
 namespace PridaDor.Constants
 {
 	public enum ProxyType
@@ -444,7 +419,7 @@ namespace PridaDor.Constants
 		Custom
 	}
 }
-namespace PridaDor.Services															//PridaDor_v4_6_0\PridaDor\Services\SelfHashService.cs
+namespace PridaDor.Services
 {
 	public class SelfHashService
 	{
@@ -479,7 +454,6 @@ namespace PridaDor.Services															//PridaDor_v4_6_0\PridaDor\Services\Se
 		}
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Services\TextValidation.cs
 namespace PridaDor.Services
 {
 	public static class TextValidation
@@ -497,12 +471,12 @@ namespace PridaDor.Services
 		{
 			if (String.IsNullOrEmpty(email))
 				return false;
-			var trimmedLower2 = email.ToLower();
-			return TextValidation.EmailPattern.IsMatch(trimmedLower2);
+			return EmailPattern.IsMatch(email.ToLower());
+
 		}
 	}
 }
-namespace PridaDor.Services.Threads														//PridaDor_v4_6_0\PridaDor\Services\Threads\BackgroundThread.cs
+namespace PridaDor.Services.Threads
 {
 	public class BackgroundThread : IDisposable
 	{
@@ -655,7 +629,6 @@ namespace PridaDor.Services.Threads														//PridaDor_v4_6_0\PridaDor\Serv
 		}
 	}
 }
-//PridaDor_v4_6_0\PridaDor\Services\Threads\BaseThread.cs
 namespace PridaDor.Services.Threads
 {
 	public class BaseThread
