@@ -35,8 +35,8 @@ internal sealed class ByteArrayPatcher
 		}
 		var finalCode = PadWithSpaces(inplaceCode, length);
 
-		var seq1Bytes = sequentialEncoding.GetBytes(sequential);
-		var index = ByteSearch.IndexOf(buffer, seq1Bytes);
+		var sequentialBytes = sequentialEncoding.GetBytes(sequential);
+		var index = ByteSearch.IndexOf(buffer, sequentialBytes);
 		if (index < 0)
 		{
 			return false;

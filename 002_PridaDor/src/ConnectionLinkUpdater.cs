@@ -31,7 +31,7 @@ internal sealed class ConnectionLinkUpdater
 			if (!new RequestClient(_platformType, _proxySettings).TryExecuteAt(link, RequestType.GetRemoteServices, new RequestBase(), serverKey, versionId, out response))
 				continue;
 
-			var newLinks = KeyFactory.ReadString(((RemoteServicesResponse)response).RemoteServices);
+			var newLinks = KeyFactory.ReadLinks(((RemoteServicesResponse)response).RemoteServices);
 			if (newLinks.Length == 0)
 				continue;
 			return new ConnectionLinkStore(_platformType, versionId).SaveWithEncryption(key, newLinks);

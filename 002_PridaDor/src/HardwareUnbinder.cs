@@ -43,16 +43,16 @@ internal sealed class HardwareUnbinder
 			LicenseCode = licenseKey
 		};
 
-		RsaPublicKey clGenPubKey;
+		RsaPublicKey serverKey;
 		// The server's public key and the project AES key are the ones the request client uses to
 		// encrypt the request.
-		RsaService.ImportKey(_options.RsaPublicKeyBlob, out clGenPubKey);
+		RsaService.ImportKey(_options.RsaPublicKeyBlob, out serverKey);
 
 		var aesKey = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
 
 		var serviceClient = new RequestClient(_options.PlatformType, _proxySettings);
 		object result;
-		if (!serviceClient.TryExecuteRequest(RequestType.UnbindManyHardware, request, aesKey, clGenPubKey,
+		if (!serviceClient.TryExecuteRequest(RequestType.UnbindManyHardware, request, aesKey, serverKey,
 			_options.Version, out result))
 		{
 			return null;

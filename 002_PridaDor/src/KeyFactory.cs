@@ -15,7 +15,7 @@ internal static class KeyFactory
 	/// Any service may be matched with any server of the same protocol version, so each pair
 	/// gives one link: the server host followed by the service's relative URL.
 	/// </summary>
-	public static string[] ReadString(PridaDor.Bo.PluginsXml.RemoteServices remoteServices)
+	public static string[] ReadLinks(PridaDor.Bo.PluginsXml.RemoteServices remoteServices)
 	{
 		var links = new List<string>();
 		foreach (var server in remoteServices.LicenseServers ?? new PridaDor.Bo.PluginsXml.LicenseServer[0])

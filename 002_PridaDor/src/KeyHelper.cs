@@ -70,11 +70,11 @@ internal static class KeyHelper
     /// Сохранить кэшируемые данные для реестра machineKey
     /// </summary>
     /// <param name="machineKey"> ключ кэширования реестра </param>
-    /// <param name="cashedData"> кэшируемые данные </param>
+    /// <param name="cachedData"> кэшируемые данные </param>
     /// <returns> true, если данные записаны </returns>
-    public static bool VerifyGuidKey(Guid machineKey, string cashedData)
+    public static bool SaveGuidKey(Guid machineKey, string cachedData)
     {
-        return CertificateFile.TryWriteAllBytes(GetFilePath(machineKey), Encoding.ASCII.GetBytes(EncodeTo64(cashedData)));
+        return CertificateFile.TryWriteAllBytes(GetFilePath(machineKey), Encoding.ASCII.GetBytes(EncodeTo64(cachedData)));
     }
 
     /// <summary>

@@ -28,32 +28,32 @@ internal sealed class LicenseStateManager
 
 	public void Initialize()
 	{
-		var lico = new InPlaceCodesStore(_options.PlatformType, _options.Version);
+		var codesStore = new InPlaceCodesStore(_options.PlatformType, _options.Version);
 		var aesKey = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
 
 		// A store that cannot be loaded starts from empty codes, so the next run treats every file
 		// as new.
-		if (!lico.LoadInPlaceCodes(aesKey, out _inPlaceCodes))
+		if (!codesStore.LoadInPlaceCodes(aesKey, out _inPlaceCodes))
 		{
 			_inPlaceCodes = new LocalInPlaceCodes();
 		}
 
-		var laworigin = new LicenseChecker(_options.PlatformType, _options.Version);
+		var licenseChecker = new LicenseChecker(_options.PlatformType, _options.Version);
 
 		// Without the license checker's file the stored hashes are discarded and the store
 		// deleted, which forces a fresh registration.
-		if (!laworigin.FileExists())
+		if (!licenseChecker.FileExists())
 		{
 			_inPlaceCodes = new LocalInPlaceCodes();
-			lico.DeleteFile();
+			codesStore.DeleteFile();
 		}
 	}
 
 	private void SaveCodes()
 	{
-		var lico = new InPlaceCodesStore(_options.PlatformType, _options.Version);
+		var codesStore = new InPlaceCodesStore(_options.PlatformType, _options.Version);
 		var aesKey = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
-		lico.SaveInPlaceCodes(aesKey, _inPlaceCodes);
+		codesStore.SaveInPlaceCodes(aesKey, _inPlaceCodes);
 	}
 
 	public bool TryRegister(PlatformBindings platformBindings, out LocalRegistration localReg)
@@ -87,10 +87,10 @@ internal sealed class LicenseStateManager
 
 		var licenseKey = GetLicenseKey(data);
 
-		var isToShowRegPopup = _options.PopupsSettingsV2.ShowRegistrationType.HasValue
+		var isSilent = _options.PopupsSettingsV2.ShowRegistrationType.HasValue
 			&& _options.PopupsSettingsV2.ShowRegistrationType.Value == ShowRegistrationPopupType.DoNotShow;
 		var serviceClient = new RegistrationClient(_options.ProductName, _options.PopupsSettingsV2.HowToClose,
-			isToShowRegPopup);
+			isSilent);
 
 		var response = serviceClient.Register(_options, _proxySettings, licenseKey, platformBindings, out localReg);
 
@@ -101,7 +101,7 @@ internal sealed class LicenseStateManager
 
 		if (response == ClientRegistrationResponseCode.Ok)
 		{
-			KeyHelper.VerifyGuidKey(_options.ProjectId, licenseKey);
+			KeyHelper.SaveGuidKey(_options.ProjectId, licenseKey);
 		}
 
 		return localReg != null;
@@ -146,10 +146,10 @@ internal sealed class LicenseStateManager
 
 		var licenseKey = GetLicenseKey(data);
 
-		var isToShowRegPopup = _options.PopupsSettingsV2.ShowRegistrationType.HasValue
+		var isSilent = _options.PopupsSettingsV2.ShowRegistrationType.HasValue
 			&& _options.PopupsSettingsV2.ShowRegistrationType.Value == ShowRegistrationPopupType.DoNotShow;
 		var serviceClient = new RegistrationClient(_options.ProductName, _options.PopupsSettingsV2.HowToClose,
-			isToShowRegPopup);
+			isSilent);
 
 		var response = serviceClient.Register(_options, _proxySettings, licenseKey, platformBindings, out localReg);
 
@@ -161,23 +161,23 @@ internal sealed class LicenseStateManager
 
 		if (response == ClientRegistrationResponseCode.Ok)
 		{
-			KeyHelper.VerifyGuidKey(_options.ProjectId, licenseKey);
+			KeyHelper.SaveGuidKey(_options.ProjectId, licenseKey);
 		}
 
 		// Renewal keys:
 		var hashRenewals = new List<string>();
-		foreach (var file2 in files)
+		foreach (var renewalFile in files)
 		{
-			byte[] data2;
-			CertificateFile.TryReadAllBytes(file2, out data2);
-			var newHash2 = Md5Service.GetHash(data2);
-			hashRenewals.Add(newHash2);
+			byte[] renewalData;
+			CertificateFile.TryReadAllBytes(renewalFile, out renewalData);
+			var renewalHash = Md5Service.GetHash(renewalData);
+			hashRenewals.Add(renewalHash);
 
-			var licenseKey2 = GetLicenseKey(data2);
+			var renewalKey = GetLicenseKey(renewalData);
 
 			// Each renewal is sent with the main license key, so the license must be registered
 			// first.
-			serviceClient.RegisterRenewal(_options, _proxySettings, licenseKey, licenseKey2, platformBindings, localReg);
+			serviceClient.RegisterRenewal(_options, _proxySettings, licenseKey, renewalKey, platformBindings, localReg);
 		}
 
 		_inPlaceCodes.HashRenewals = hashRenewals.ToArray();
@@ -218,13 +218,13 @@ internal sealed class LicenseStateManager
 
 		// Counts match here, so a changed file shows up as a hash missing from the stored set.
 		// Duplicate files with the same hash can hide one changed file.
-		foreach (var file2 in files)
+		foreach (var renewalFile in files)
 		{
-			byte[] data2;
-			CertificateFile.TryReadAllBytes(file2, out data2);
-			var newHash2 = Md5Service.GetHash(data2);
+			byte[] renewalData;
+			CertificateFile.TryReadAllBytes(renewalFile, out renewalData);
+			var renewalHash = Md5Service.GetHash(renewalData);
 
-			if (!Contains(_inPlaceCodes.HashRenewals, newHash2))
+			if (!Contains(_inPlaceCodes.HashRenewals, renewalHash))
 			{
 				return true;
 			}
@@ -254,25 +254,26 @@ internal sealed class LicenseStateManager
 	/// <summary>
 	/// Looks for an existing license file.
 	/// </summary>
-	/// <param name="files"></param>
+	/// <param name="file"></param>
 	/// <returns></returns>
-	private bool TryFindLicenseFile(out string files)
+	private bool TryFindLicenseFile(out string file)
 	{
-		files = null;
+		file = null;
 
 		// Names are tried in order and the first existing file wins.
-		var extensions = GetLicenseFileNames();
-		foreach (var extension in extensions)
+		var fileNames = GetLicenseFileNames();
+		foreach (var fileName in fileNames)
 		{
-			var file = Path.Combine(FoldersService.WorkingFolder, extension);
-			if (!File.Exists(file))
+			var path = Path.Combine(FoldersService.WorkingFolder, fileName);
+			if (!File.Exists(path))
 			{
 				continue;
 			}
 
-			files = file;
+			file = path;
 			return true;
 		}
+
 
 		return false;
 	}

@@ -10,24 +10,24 @@ internal sealed class MessageEnvelopeCodec
 {
 	public MessageEnvelopeCodec() { }
 
-	public static Byte[] EncodeEnvelope(RequestType type, Byte[] encryptedRequest, Byte[] key)
+	public static Byte[] EncodeEnvelope(RequestType type, Byte[] wrappedKey, Byte[] body)
 	{
 		Envelope message = new Envelope
 		{
 			SystemMessageType = (Int32)CreateMessageType(type),
 			Version = 1,
-			EncryptedMessage = Convert.ToBase64String(encryptedRequest),
-			MD5Key = Convert.ToBase64String(key),
-			HashMD5MessageKey = Md5Service.GetHash(key),
+			EncryptedMessage = Convert.ToBase64String(wrappedKey),
+			MD5Key = Convert.ToBase64String(body),
+			HashMD5MessageKey = Md5Service.GetHash(body),
 		};
 
 		return SerializeSystemMessageToBase64(message);
 	}
 
-	public static Boolean TryDecodeEnvelope(RequestType type, Byte[] bytes, out Byte[] encryptedMessage, out Byte[] key)
+	public static Boolean TryDecodeEnvelope(RequestType type, Byte[] bytes, out Byte[] wrappedKey, out Byte[] body)
 	{
-		encryptedMessage = null;
-		key = null;
+		wrappedKey = null;
+		body = null;
 
 		if (bytes == null)
 			return false;
@@ -55,13 +55,13 @@ internal sealed class MessageEnvelopeCodec
 
 		try
 		{
-			encryptedMessage = Convert.FromBase64String(systemMessage.EncryptedMessage);
+			wrappedKey = Convert.FromBase64String(systemMessage.EncryptedMessage);
 		}
 		catch (Exception)
 		{
 			return false;
 		}
-		key = Convert.FromBase64String(systemMessage.MD5Key);
+		body = Convert.FromBase64String(systemMessage.MD5Key);
 
 		return true;
 	}
@@ -78,17 +78,17 @@ internal sealed class MessageEnvelopeCodec
 		if (message.SystemMessageType != (Int32)expected)
 			return false;
 
-		Byte[] key;
+		Byte[] body;
 		try
 		{
-			key = Convert.FromBase64String(message.MD5Key);
+			body = Convert.FromBase64String(message.MD5Key);
 		}
 		catch (Exception)
 		{
 			return false;
 		}
 
-		if (!Md5Service.IsEqual(key, message.HashMD5MessageKey))
+		if (!Md5Service.IsEqual(body, message.HashMD5MessageKey))
 			return false;
 
 		return true;
@@ -125,25 +125,25 @@ internal sealed class MessageEnvelopeCodec
 		}
 	}
 
-	public static Byte[] EncodeIdentifiedEnvelope(RequestType type, Byte[] encryptedRequest, Byte[] key, Guid projectId)
+	public static Byte[] EncodeIdentifiedEnvelope(RequestType type, Byte[] wrappedKey, Byte[] body, Guid projectId)
 	{
 		IdentifiedEnvelope message = new IdentifiedEnvelope
 		{
 			SystemMessageType = (Int32)CreateRequestMessageType(type),
 			Version = 1,
 			ProjectId = projectId.ToString(),
-			EncryptedMessage = Convert.ToBase64String(encryptedRequest),
-			MD5Key = Convert.ToBase64String(key),
-			HashMD5MessageKey = Md5Service.GetHash(key),
+			EncryptedMessage = Convert.ToBase64String(wrappedKey),
+			MD5Key = Convert.ToBase64String(body),
+			HashMD5MessageKey = Md5Service.GetHash(body),
 		};
 
 		return SerializeSystemMessageToBase64(message);
 	}
 
-	public static Boolean TryDecodeIdentifiedEnvelope(RequestType type, Byte[] bytes, out Byte[] encryptedMessage, out Byte[] key, out Guid projectId)
+	public static Boolean TryDecodeIdentifiedEnvelope(RequestType type, Byte[] bytes, out Byte[] wrappedKey, out Byte[] body, out Guid projectId)
 	{
-		encryptedMessage = null;
-		key = null;
+		wrappedKey = null;
+		body = null;
 		projectId = Guid.Empty;
 
 		if (bytes == null)
@@ -173,13 +173,13 @@ internal sealed class MessageEnvelopeCodec
 		projectId = new Guid(systemMessage.ProjectId);
 		try
 		{
-			encryptedMessage = Convert.FromBase64String(systemMessage.EncryptedMessage);
+			wrappedKey = Convert.FromBase64String(systemMessage.EncryptedMessage);
 		}
 		catch (Exception)
 		{
 			return false;
 		}
-		key = Convert.FromBase64String(systemMessage.MD5Key);
+		body = Convert.FromBase64String(systemMessage.MD5Key);
 
 		return true;
 	}
@@ -203,17 +203,17 @@ internal sealed class MessageEnvelopeCodec
 		if (!Guid.TryParse(message.ProjectId, out projectId) || projectId == Guid.Empty)
 			return false;
 
-		Byte[] key;
+		Byte[] body;
 		try
 		{
-			key = Convert.FromBase64String(message.MD5Key);
+			body = Convert.FromBase64String(message.MD5Key);
 		}
 		catch (Exception)
 		{
 			return false;
 		}
 
-		if (!Md5Service.IsEqual(key, message.HashMD5MessageKey))
+		if (!Md5Service.IsEqual(body, message.HashMD5MessageKey))
 			return false;
 
 		return true;

@@ -31,14 +31,14 @@ internal sealed class NewsSubscriber
 			Email = email.ToLower()
 		};
 
-		RsaPublicKey clGenPubKey;
-		RsaService.ImportKey(_options.RsaPublicKeyBlob, out clGenPubKey);
+		RsaPublicKey serverKey;
+		RsaService.ImportKey(_options.RsaPublicKeyBlob, out serverKey);
 
 		var aesKey = KeyFactory.ReadSymmetricKey(_options.AesEncryptionKey);
 
 		var serviceClient = new RequestClient(_options.PlatformType, _proxySettings);
 		object result;
-		if (!serviceClient.TryExecuteRequest(RequestType.SubscribeForNews, request, aesKey, clGenPubKey, _options.Version,
+		if (!serviceClient.TryExecuteRequest(RequestType.SubscribeForNews, request, aesKey, serverKey, _options.Version,
 			out result))
 		{
 			return null;

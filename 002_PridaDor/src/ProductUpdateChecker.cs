@@ -15,9 +15,10 @@ internal sealed class ProductUpdateChecker
     private readonly ProjectOptionsManualProtection options;
     private readonly ProxySettings proxySettings;
 
-    public ProductUpdateChecker(ProjectOptionsManualProtection owner, ProxySettings proxy)
+    public ProductUpdateChecker(ProjectOptionsManualProtection options, ProxySettings proxy)
     {
-        options = owner;
+        this.options = options;
+
         proxySettings = proxy;
     }
 

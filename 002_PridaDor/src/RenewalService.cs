@@ -278,23 +278,23 @@ internal sealed class RenewalService
 		Byte[] encryptedParsed;
 		if (!MessageEnvelopeCodec.TryDecodeEnvelope(RequestType.Renewal, bytes, out key, out encryptedParsed))
 			return null;
-		SymmetricKey medium = KeyFactory.ReadSymmetricKey(_projectData.AesEncryptionKey);
+		SymmetricKey aesKey = KeyFactory.ReadSymmetricKey(_projectData.AesEncryptionKey);
 
 		RsaKeyStore storage = new RsaKeyStore(_projectData.PlatformType, _projectData.Version, FileNames.GetClientKeysFileName());
 		if (!storage.FileExists())
 			return null;
 
 		LocalRsaKey localRsaKey;
-		if (!storage.TryLoadRsaKey(medium, platformBindings, out localRsaKey))
+		if (!storage.TryLoadRsaKey(aesKey, platformBindings, out localRsaKey))
 			return null;
 
 		Object messageKey;
 		if (!KeyWrapper.TryUnwrapKey(key, localRsaKey.RsaKey, out messageKey))
 			return null;
-		SymmetricKey local = (SymmetricKey)messageKey;
+		SymmetricKey responseKey = (SymmetricKey)messageKey;
 
 		Object getResponse;
-		if (!EncryptedRequestCodec.TryDecryptResponse(RequestType.Renewal, encryptedParsed, local, out getResponse))
+		if (!EncryptedRequestCodec.TryDecryptResponse(RequestType.Renewal, encryptedParsed, responseKey, out getResponse))
 			return null;
 
 		RenewalResponse response = (RenewalResponse)getResponse;
@@ -307,14 +307,14 @@ internal sealed class RenewalService
 		return result;
 	}
 
-	private LocalRenewal ConvertRenewalResponse(RenewalResponse a)
+	private LocalRenewal ConvertRenewalResponse(RenewalResponse response)
 	{
 		LocalRenewal result = new LocalRenewal
 		{
-			ClientResponseCode = ResponseCodeMapper.ConvertToClient(a.ResponseCode),
-			Message = a.Message,
+			ClientResponseCode = ResponseCodeMapper.ConvertToClient(response.ResponseCode),
+			Message = response.Message,
 			Date = DateTime.UtcNow,
-			LicenseInfo = a.LicenseInfo,
+			LicenseInfo = response.LicenseInfo,
 		};
 		return result;
 	}

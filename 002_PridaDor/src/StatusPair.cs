@@ -14,9 +14,9 @@ internal sealed class StatusPair
 		return _code;
 	}
 
-	private void SetCode(byte a)
+	private void SetCode(byte code)
 	{
-		_code = a;
+		_code = code;
 	}
 
 	public int GetLevel()
@@ -24,8 +24,8 @@ internal sealed class StatusPair
 		return _level;
 	}
 
-	private void SetLevel(int a)
+	private void SetLevel(int level)
 	{
-		_level = a;
+		_level = level;
 	}
 }

@@ -163,7 +163,7 @@ public class CoreTests
             LicenseServers = new[] { new LicenseServer { Version = 1, Host = "http://a/" }, new LicenseServer { Version = 2, Host = "http://b" } }
         };
 
-        Assert.Equal(new[] { "http://a/v1/", "http://b/v2" }, KeyFactory.ReadString(services));
+        Assert.Equal(new[] { "http://a/v1/", "http://b/v2" }, KeyFactory.ReadLinks(services));
     }
 
     [Fact]

@@ -68,7 +68,7 @@ internal static class Demo
         var options = Options();
         options.Version = Guid.NewGuid();
         new ConnectionLinkStore(options.PlatformType, options.Version).SaveWithEncryption(
-            KeyFactory.ReadSymmetricKey(options.AesEncryptionKey), KeyFactory.ReadString(options.RemoteServices));
+            KeyFactory.ReadSymmetricKey(options.AesEncryptionKey), KeyFactory.ReadLinks(options.RemoteServices));
         return options;
     }
 

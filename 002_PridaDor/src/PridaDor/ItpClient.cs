@@ -305,7 +305,7 @@ namespace PridaDor
             // already stored.
             if (!connectionLinkStore.FileExists())
             {
-                connectionLinkStore.SaveWithEncryption(symmetricKey, KeyFactory.ReadString(_projectOptions.RemoteServices));
+                connectionLinkStore.SaveWithEncryption(symmetricKey, KeyFactory.ReadLinks(_projectOptions.RemoteServices));
             }
 
             var projectBindings = CreatePlatformBindings(_projectOptions.PlatformType);
@@ -964,7 +964,7 @@ namespace PridaDor
             {
                 // The licence code is recorded only after a successful online registration.
                 // GetLastUsedLicenseCode later reads it back.
-                KeyHelper.VerifyGuidKey(_projectOptions.ProjectId, licenseCode);
+                KeyHelper.SaveGuidKey(_projectOptions.ProjectId, licenseCode);
             }
             return new RegistrationResponse(result);
         }
@@ -974,11 +974,11 @@ namespace PridaDor
             // The out value is null whenever the method returns false.
             localUnbindHardwareResult = null;
             // Returns the first matching entry. A null collection throws.
-            foreach (var localUnbindHardwareResult1 in unbindResults)
+            foreach (var candidate in unbindResults)
             {
-                if (localUnbindHardwareResult1.ResponseCode == deregisterResponseCode)
+                if (candidate.ResponseCode == deregisterResponseCode)
                 {
-                    localUnbindHardwareResult = localUnbindHardwareResult1;
+                    localUnbindHardwareResult = candidate;
                     return true;
                 }
             }
@@ -1641,7 +1641,7 @@ namespace PridaDor
             }
             // The licence code is recorded as soon as the request file is written, before any
             // response certificate is used.
-            KeyHelper.VerifyGuidKey(_projectOptions.ProjectId, licenseCode);
+            KeyHelper.SaveGuidKey(_projectOptions.ProjectId, licenseCode);
             return new RegistrationResponse(ClientRegistrationResponseCode.Ok);
         }
 

@@ -10,7 +10,7 @@ namespace PridaDor.Services.Encryption
     public class RsaService
     {
         //SecurityIdentifier
-        static readonly SecurityIdentifier _securityIdentifierWord =
+        static readonly SecurityIdentifier _securityIdentifierWorld =
             new SecurityIdentifier(WellKnownSidType.WorldSid, null);
 
         private static RsaKey CreateRsaKey(int keySize)
@@ -133,7 +133,7 @@ namespace PridaDor.Services.Encryption
         private static byte[] ExportKey(RSAParameters rsa, bool includingPrivate)
         {
             var cspParameters = new CspParameters(1) { Flags = CspProviderFlags.UseMachineKeyStore };
-            var cryptoKeyAccessRule = new CryptoKeyAccessRule(_securityIdentifierWord, CryptoKeyRights.FullControl, AccessControlType.Allow);
+            var cryptoKeyAccessRule = new CryptoKeyAccessRule(_securityIdentifierWorld, CryptoKeyRights.FullControl, AccessControlType.Allow);
             cspParameters.CryptoKeySecurity = new CryptoKeySecurity();
             cspParameters.CryptoKeySecurity.SetAccessRule(cryptoKeyAccessRule);
 
@@ -162,7 +162,7 @@ namespace PridaDor.Services.Encryption
                 return false;
             }
             var cspParameters = new CspParameters(1) { Flags = CspProviderFlags.UseMachineKeyStore };
-            var cryptoKeyAccessRule = new CryptoKeyAccessRule(_securityIdentifierWord, CryptoKeyRights.FullControl, AccessControlType.Allow);
+            var cryptoKeyAccessRule = new CryptoKeyAccessRule(_securityIdentifierWorld, CryptoKeyRights.FullControl, AccessControlType.Allow);
             cspParameters.CryptoKeySecurity = new CryptoKeySecurity();
             cspParameters.CryptoKeySecurity.SetAccessRule(cryptoKeyAccessRule);
 
@@ -197,8 +197,8 @@ namespace PridaDor.Services.Encryption
             rsaPrivateKey = null;
             byte[] fileBytes;
             if (!ReadFile(filePathName, out fileBytes)) return false;
-            var blodKey = System.Convert.FromBase64String(Encoding.Default.GetString(fileBytes));
-            return ImportKey(blodKey, out rsaPrivateKey);
+            var keyBlob = System.Convert.FromBase64String(Encoding.Default.GetString(fileBytes));
+            return ImportKey(keyBlob, out rsaPrivateKey);
         }
 
         public static bool ImportKeyFromFileBase64(string filePathName, out RsaPublicKey rsaPublicKey)
@@ -206,8 +206,8 @@ namespace PridaDor.Services.Encryption
             rsaPublicKey = null;
             byte[] fileBytes;
             if (!ReadFile(filePathName, out fileBytes)) return false;
-            var blodKey = System.Convert.FromBase64String(Encoding.Default.GetString(fileBytes));
-            return ImportKey(blodKey, out rsaPublicKey);
+            var keyBlob = System.Convert.FromBase64String(Encoding.Default.GetString(fileBytes));
+            return ImportKey(keyBlob, out rsaPublicKey);
         }
 
         private static bool ReadFile(string filePathName, out byte[] bytesRead)
