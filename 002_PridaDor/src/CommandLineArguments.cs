@@ -24,7 +24,6 @@ internal sealed class CommandLineArguments
         string firstArgument = arguments[1];
         // Checks the four real options; All is a count, not a command.
         for (int option = 0; option < (int) CommandLineOption.All; option++)
-
         {
             // Enum names form the switches, so renaming a member changes the accepted command
             // line.

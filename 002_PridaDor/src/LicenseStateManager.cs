@@ -274,7 +274,6 @@ internal sealed class LicenseStateManager
 			return true;
 		}
 
-
 		return false;
 	}
 

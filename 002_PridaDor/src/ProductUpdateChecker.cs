@@ -18,7 +18,6 @@ internal sealed class ProductUpdateChecker
     public ProductUpdateChecker(ProjectOptionsManualProtection options, ProxySettings proxy)
     {
         this.options = options;
-
         proxySettings = proxy;
     }
 

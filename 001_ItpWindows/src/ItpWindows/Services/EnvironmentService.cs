@@ -26,7 +26,6 @@ namespace ItpWindows.Services {
                 using ( var moc = searcher.Get() ) {
                     foreach ( var managementBaseObject in moc ) {
                         if ( CheckManagementInfo(managementBaseObject["Manufacturer"], managementBaseObject["Model"]) ) {
-
                             return true;
                         }
                     }

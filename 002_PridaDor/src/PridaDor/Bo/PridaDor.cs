@@ -472,7 +472,6 @@ namespace PridaDor.Services
 			if (String.IsNullOrEmpty(email))
 				return false;
 			return EmailPattern.IsMatch(email.ToLower());
-
 		}
 	}
 }
